@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+
+namespace SelloutBits
+{
+    public partial class FrmDebug : Form
+    {
+        public FrmDebug()
+        {
+            FormClosing += FrmDebug_FormClosing;
+            InitializeComponent();
+        }
+
+        private void FrmDebug_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Triggered by y-close, hide that
+            e.Cancel = true;
+            // The cancelled close keeps the form and its lists and log alive for reshowing.
+            Visible = false;
+        }
+    }
+}

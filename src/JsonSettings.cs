@@ -1,0 +1,101 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace SelloutBits
+{
+    public class JsonSettings
+    {
+        /// <summary>
+        /// Returns a new T from its parameterless constructor when the file is missing. Also does
+        /// so when reading fails and ThrowErrors is false. The default path is relative to the
+        /// current working directory.
+        /// </summary>
+        public static T Load<T>(string SavePath = "Settings.json", bool ThrowErrors = true)
+        {
+            string directoryName = Path.GetDirectoryName(SavePath);
+            // A bare file name gives an empty directory name, which means the working directory,
+            // so nothing is created.
+            if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
+            {
+                Directory.CreateDirectory(directoryName);
+            }
+            T result;
+            if (!File.Exists(SavePath))
+            {
+                result = Activator.CreateInstance<T>();
+            }
+            else
+            {
+                try
+                {
+                    var jsonSerializer = new JsonSerializer();
+                    using (var text = File.OpenText(SavePath))
+                    {
+                        result = jsonSerializer.Deserialize<T>(new JsonTextReader(text));
+                        return result;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ProjectData.SetProjectError(ex);
+                    Exception e = ex;
+                    // With ThrowErrors false, a corrupt or unreadable file yields a fresh default
+                    // instance instead.
+                    if (ThrowErrors)
+                    {
+                        throw e;
+                    }
+                    ProjectData.ClearProjectError();
+                }
+                result = Activator.CreateInstance<T>();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns true after writing. Returns false only when writing fails and ThrowErrors is
+        /// false; otherwise the exception propagates.
+        /// </summary>
+        public static bool Save<T>(T s, string SavePath = "Settings.json", bool ThrowErrors = true)
+        {
+            string directoryName = Path.GetDirectoryName(SavePath);
+            if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
+            {
+                Directory.CreateDirectory(directoryName);
+            }
+            if (File.Exists(SavePath))
+            {
+                File.Delete(SavePath);
+            }
+            bool result;
+            try
+            {
+                var jsonSerializer = new JsonSerializer();
+                using (var streamWriter = new StreamWriter(SavePath))
+                {
+                    jsonSerializer.Serialize(streamWriter, s);
+                }
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                Exception e = ex;
+                if (ThrowErrors)
+                {
+                    throw e;
+                }
+                result = false;
+                ProjectData.ClearProjectError();
+                return result;
+            }
+            result = true;
+            return result;
+        }
+
+        public JsonSettings()
+        {
+        }
+    }
+}
