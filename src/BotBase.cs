@@ -223,7 +223,8 @@ namespace SelloutBits
 					Volatile.Write(ref reading, true);
 
 					client = new TcpClient();
-					client.Connect("irc.chat.twitch.tv", 6667);
+					var irc = new Uri(Globals.IrcAddress);
+					client.Connect(irc.Host, irc.Port);
 					stream = client.GetStream();
 
 					SendRaw("PASS " + OAuth + Environment.NewLine +

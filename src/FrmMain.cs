@@ -1582,7 +1582,7 @@ namespace SelloutBits
                             wc.Headers["Authorization"] = "OAuth " + OAuthTxt.Text.Substring(6);
                             // The validate endpoint returns login, user_id and scopes for a live
                             // token. A missing field is reported as an invalid token.
-                            var O = JObject.Parse(wc.DownloadString("https://id.twitch.tv/oauth2/validate"));
+                            var O = JObject.Parse(wc.DownloadString(Globals.IdAddress + "/oauth2/validate"));
                             if (O.ContainsKey("login") && O.ContainsKey("user_id") && O.ContainsKey("scopes"))
                             {
                                 var scopes = (JArray)O["scopes"];
@@ -1601,7 +1601,7 @@ namespace SelloutBits
                                         {
                                             _UserName = "melravik";
                                             wc.Headers["Authorization"] = "Bearer " + OAuthTxt.Text.Substring(6);
-                                            O = JObject.Parse(wc.DownloadString(@"https://api.twitch.tv/helix/users?login=" + HttpUtility.UrlEncode(UserName)));
+                                            O = JObject.Parse(wc.DownloadString(Globals.ApiAddress + "/helix/users?login=" + HttpUtility.UrlEncode(UserName)));
                                             var data = (JArray)O["data"];
                                             _UserID = (int)data[0]["id"];
                                             wc.Headers["Authorization"] = "OAuth " + OAuthTxt.Text.Substring(6);
@@ -1616,7 +1616,7 @@ namespace SelloutBits
                                         SetTitle();
                                         // The header is removed before the bits actions call.
                                         wc.Headers.Remove("Authorization");
-                                        var actions = (JArray)JObject.Parse(wc.DownloadString($@"https://api.twitch.tv/v5/bits/actions?channel_id={Conversions.ToString(UserID)}"))["actions"];
+                                        var actions = (JArray)JObject.Parse(wc.DownloadString($@"{Globals.ApiAddress}/v5/bits/actions?channel_id={Conversions.ToString(UserID)}"))["actions"];
                                         // The channel's cheer prefixes are added to the seeded
                                         // "bonus" entry. Logging in again appends them a second
                                         // time.

@@ -671,7 +671,7 @@ namespace SelloutBits
                         int userid = Globals.INSTANCE.UserID;
                         // Lowercased because the chatters endpoint is addressed by login name.
                         string username = Globals.INSTANCE.UserName.ToLower();
-                        string result = wc.DownloadString("https://tmi.twitch.tv/group/user/" + username + "/chatters");
+                        string result = wc.DownloadString(Globals.TmiAddress + "/group/user/" + username + "/chatters");
 
                         JObject j = JObject.Parse(result);
                         j = (JObject)j["chatters"];
@@ -750,7 +750,7 @@ namespace SelloutBits
 
                         wc.Headers["Client-ID"] = "YOUR_CLIENT_ID";
                         wc.Headers.Add(HttpRequestHeader.Authorization, "Bearer " + Globals.INSTANCE.OAuth);
-                        result = wc.DownloadString("https://api.twitch.tv/helix/streams?user_id=" + Conversions.ToString(userid));
+                        result = wc.DownloadString(Globals.ApiAddress + "/helix/streams?user_id=" + Conversions.ToString(userid));
                         total += 1;
                         j = JObject.Parse(result);
                         JArray data = (JArray)j["data"];
@@ -807,7 +807,7 @@ namespace SelloutBits
                             // Page i covers items (i - 1) * 100 up to i * 100 - 1.
                             var query = users.Skip((i - 1) * 100).Take(100).ToList();
                             // Each login is URL-encoded and joined as repeated login= parameters.
-                            result = wc.DownloadString("https://api.twitch.tv/helix/users?login=" + string.Join("&login=", query.Select(x => HttpUtility.UrlEncode(x))));
+                            result = wc.DownloadString(Globals.ApiAddress + "/helix/users?login=" + string.Join("&login=", query.Select(x => HttpUtility.UrlEncode(x))));
                             total += 1;
                             // One counter covers every request in this run. After more than 700,
                             // the task sleeps a minute and starts counting again.
@@ -855,7 +855,7 @@ namespace SelloutBits
                             }
                             else
                             {
-                                result = wc.DownloadString("https://api.twitch.tv/helix/subscriptions?broadcaster_id=" + Conversions.ToString(userid) + "&user_id=" + sid);
+                                result = wc.DownloadString(Globals.ApiAddress + "/helix/subscriptions?broadcaster_id=" + Conversions.ToString(userid) + "&user_id=" + sid);
                                 total += 1;
                                 if (total > 750)
                                 {
@@ -889,7 +889,7 @@ namespace SelloutBits
 
                             // Follow status is not cached, so it is requested for every id on
                             // every run.
-                            result = wc.DownloadString("https://api.twitch.tv/helix/users/follows?to_id=" + Conversions.ToString(userid) + "&from_id=" + sid);
+                            result = wc.DownloadString(Globals.ApiAddress + "/helix/users/follows?to_id=" + Conversions.ToString(userid) + "&from_id=" + sid);
                             total += 1;
                             if (total > 750)
                             {

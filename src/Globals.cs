@@ -88,6 +88,50 @@ namespace SelloutBits
         }
         private static FrmMain _INSTANCE;
 
+        // The Twitch addresses. Each environment variable, where set, points the program at
+        // another server, such as a stand-in on this machine.
+        public static string IrcAddress
+        {
+            get
+            {
+                return Address("TWITCH_IRC", "irc://irc.chat.twitch.tv:6667");
+            }
+        }
+        public static string IdAddress
+        {
+            get
+            {
+                return Address("TWITCH_ID", "https://id.twitch.tv");
+            }
+        }
+        public static string ApiAddress
+        {
+            get
+            {
+                return Address("TWITCH_API", "https://api.twitch.tv");
+            }
+        }
+        public static string TmiAddress
+        {
+            get
+            {
+                return Address("TWITCH_TMI", "https://tmi.twitch.tv");
+            }
+        }
+        public static string PubSubAddress
+        {
+            get
+            {
+                return Address("TWITCH_PUBSUB", "wss://pubsub-edge.twitch.tv");
+            }
+        }
+
+        private static string Address(string variable, string defaultAddress)
+        {
+            string value = Environment.GetEnvironmentVariable(variable);
+            return string.IsNullOrWhiteSpace(value) ? defaultAddress : value.TrimEnd('/');
+        }
+
         private static string _ErrorsFile;
 
         private static string ErrorsFile

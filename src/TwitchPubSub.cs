@@ -171,7 +171,7 @@ namespace SelloutBits
             this.ws = (WebSocket) null;
             this.Channels = new Dictionary<int, string>();
             this.LastPong = new DateTime?();
-            this.ws = new WebSocket("wss://pubsub-edge.twitch.tv");
+            this.ws = new WebSocket(Globals.PubSubAddress);
             this.ws.Open();
         }
 
@@ -554,7 +554,7 @@ namespace SelloutBits
             Thread.Sleep(3000);
             if (!Globals.CheckInstance())
                 return;
-            this.ws = new WebSocket("wss://pubsub-edge.twitch.tv");
+            this.ws = new WebSocket(Globals.PubSubAddress);
             this.ws.Open();
         }
     }
