@@ -1455,6 +1455,8 @@ namespace SelloutBits
             {
                 try
                 {
+                    // On the first run that uses the new place its folder does not exist yet.
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Settings.SettingsFile));
                     System.IO.File.Move("Settings.json", Settings.SettingsFile);
                 }
                 catch (Exception ex)
