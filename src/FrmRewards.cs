@@ -494,9 +494,10 @@ namespace SelloutBits
             // selected. Otherwise SelectedItem would be null.
             if (RewardsLB.SelectedIndex >= 0 && e.KeyCode == Keys.C && e.Modifiers == Keys.Control)
             {
-                // List items have the form "value | id", so the text after the first '|' is the
-                // id. For example, "30 | abc " copies "abc".
-                Clipboard.SetText(RewardsLB.SelectedItem.ToString().Split('|')[1].Trim());
+                // Redemptions read "name (login) | title (id) | text", so the id is the text in
+                // the last brackets of the second part. For example, "Hug (abc)" copies "abc".
+                string reward = RewardsLB.SelectedItem.ToString().Split('|')[1].Trim();
+                Clipboard.SetText(reward.Substring(reward.LastIndexOf('(') + 1).TrimEnd(')'));
             }
         }
 

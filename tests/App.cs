@@ -36,7 +36,7 @@ namespace SelloutBits.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
             // The old-style Settings.json in the working folder, which the start moves.
             Directory.SetCurrentDirectory(ConfigHome);
-            File.WriteAllText("Settings.json", "{\"EmoteOnlyChatMessage\":\"moved\"}");
+            File.WriteAllText("Settings.json", "{\"EmoteOnlyChatMessage\":\"moved\",\"Location\":\"123, 45\"}");
             Twitch = StandIn.Start(null);
             Twitch.PointProgramAtIt();
             FrmMain form = null;
