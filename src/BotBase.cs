@@ -248,8 +248,7 @@ namespace SelloutBits
 					};
 					pingThread.Start();
 
-					// Blocks until something sets _Connected; nothing in this method sets it, so
-					// the read thread must do so after login or this loop never ends.
+					// Blocks until the read thread sets _Connected on the server's welcome (001).
 					while (!Connected)
 					{
 						Thread.Sleep(10);
@@ -330,8 +329,8 @@ namespace SelloutBits
 						if (ts.TotalMinutes >= 1)
 						{
 							secs = 0;
-							// lastPing is never set in this file; while it still holds
-							// DateTime.MinValue the gap is always over 6 minutes.
+							// The read thread sets lastPing at login and on every PING from
+							// the server.
 							ts = DateTime.Now - lastPing;
 							if (ts.TotalMinutes >= 6)
 							{
