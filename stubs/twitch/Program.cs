@@ -466,7 +466,7 @@ class Twitch
                 } while (!result.EndOfMessage);
                 if (result.MessageType == WebSocketMessageType.Close)
                     break;
-                Print("pubsub< " + text);
+                Print("pubsub< " + text.ToString().Replace("\r", "").Replace("\n", " "));
                 var frame = JsonNode.Parse(text.ToString());
                 string type = (string)frame["type"];
                 if (type == "PING")
