@@ -217,7 +217,8 @@ namespace SelloutBits
 			if (client == null)
 			{
 				_Connected = false;
-				messageQueue.Clear();
+				lock (messageQueue)
+					messageQueue.Clear();
 				try
 				{
 					Volatile.Write(ref reading, true);
@@ -285,11 +286,20 @@ namespace SelloutBits
 				try
 				{
 					// Sends at most one queued line every 300 ms, so the queue paces outgoing
-					// chat.
+					// chat. The line is taken under the lock, since SendMessage and SendWhisper
+					// add to the queue from other threads, and sent outside it.
 					Thread.Sleep(300);
-					if (messageQueue.Count > 0 && stream != null && client != null && Volatile.Read(ref reading))
+					string line = null;
+					lock (messageQueue)
 					{
-						SendRaw(messageQueue.Dequeue());
+						if (messageQueue.Count > 0 && stream != null && client != null && Volatile.Read(ref reading))
+						{
+							line = messageQueue.Dequeue();
+						}
+					}
+					if (line != null)
+					{
+						SendRaw(line);
 					}
 				}
 				catch (ThreadAbortException)
@@ -436,7 +446,8 @@ namespace SelloutBits
 			// echo our own messages back.
 			if (channels.Contains(target))
 			{
-				messageQueue.Enqueue("PRIVMSG " + target + " :" + message + Environment.NewLine);
+				lock (messageQueue)
+					messageQueue.Enqueue("PRIVMSG " + target + " :" + message + Environment.NewLine);
 				var msg = new IrcMessage()
 				{
 					DisplayName = UserName,
@@ -454,7 +465,8 @@ namespace SelloutBits
 		{
 			// Whispers go through the bot's own channel as a "/w" chat command. Line breaks are
 			// removed from both parts so the text cannot start a second raw line.
-			messageQueue.Enqueue("PRIVMSG #" + UserName + " :/w " + StripLineBreaks(login) + " " + StripLineBreaks(message) + Environment.NewLine);
+			lock (messageQueue)
+				messageQueue.Enqueue("PRIVMSG #" + UserName + " :/w " + StripLineBreaks(login) + " " + StripLineBreaks(message) + Environment.NewLine);
 		}
 
 		private void WaitForThread(ref Thread t)
@@ -502,6 +514,9 @@ namespace SelloutBits
 				}
 			}
 			catch (Exception) { }
+			// A PART that fails leaves the rest of the list; with the connection gone, no channel
+			// stays joined, so a later Connect and JoinChannel join each one again.
+			channels.Clear();
 
 			// Clearing the flag first lets the ping and send loops leave on their next check. The
 			// read thread is waited for only after the stream and client are closed, since its
@@ -509,7 +524,8 @@ namespace SelloutBits
 			Volatile.Write(ref reading, false);
 			WaitForThread(ref pingThread);
 			WaitForThread(ref sendThread);
-			messageQueue.Clear();
+			lock (messageQueue)
+				messageQueue.Clear();
 
 			if (stream != null)
 			{
