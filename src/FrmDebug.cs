@@ -12,10 +12,13 @@ namespace SelloutBits
 
         private void FrmDebug_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Triggered by y-close, hide that
-            e.Cancel = true;
-            // The cancelled close keeps the form and its lists and log alive for reshowing.
-            Visible = false;
+            // Triggered by y-close, hide that; an exit or shutdown closes it
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                // The cancelled close keeps the form and its lists and log alive for reshowing.
+                Visible = false;
+            }
         }
     }
 }

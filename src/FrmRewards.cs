@@ -572,9 +572,13 @@ namespace SelloutBits
         private void FrmRewards_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Cancelling keeps the form and its controls alive so it can be shown again. Hiding it
-            // gives the user the visible effect of closing.
-            e.Cancel = true;
-            Visible = false;
+            // gives the user the visible effect of closing. Only the user's close is cancelled,
+            // so an application exit or a shutdown still closes it.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Visible = false;
+            }
         }
 
         private void TimeoutEnabledCB_CheckedChanged(object sender, EventArgs e)

@@ -1002,10 +1002,13 @@ namespace SelloutBits
 
         private void FrmSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Cancels the close and hides the form instead, so the same instance and its state are
-            // reused when it is shown again.
-            e.Cancel = true;
-            Visible = false;
+            // Cancels the user's close and hides the form instead, so the same instance and its
+            // state are reused when it is shown again. An exit or shutdown closes it.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Visible = false;
+            }
         }
     }
 }

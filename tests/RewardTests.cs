@@ -125,6 +125,7 @@ namespace SelloutBits.Tests
             });
             Assert.Equal("copyme", copied);
 
+            Assert.True(LetsExitClose(rewards));
             App.Ui(() => rewards.Close());
             Assert.False(App.Ui(() => rewards.Visible || rewards.IsDisposed));
         }

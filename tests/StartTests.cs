@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
@@ -37,6 +38,17 @@ namespace SelloutBits.Tests
         private static void Sent(int mark, string text)
         {
             App.Twitch.WaitFor(mark, "PRIVMSG #streamer :" + text);
+        }
+
+        /// <summary>
+        /// A helper window hides when the user closes it, but does not hold up an application
+        /// exit: the FormClosing that Application.Exit raises is not cancelled.
+        /// </summary>
+        private static bool LetsExitClose(Form window)
+        {
+            var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            App.Ui(() => typeof(Form).GetMethod("OnFormClosing", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { exit }));
+            return !exit.Cancel;
         }
 
         private static void NotSent(int mark, string text)

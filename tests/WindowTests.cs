@@ -23,6 +23,7 @@ namespace SelloutBits.Tests
             Chat("logger", "a line for the log");
             Assert.True(App.WaitFor(() => debug.LogTxt.Text.Contains("PRIVMSG #streamer :a line for the log")));
             App.Ui(() => debug.LogCB.Checked = false);
+            Assert.True(LetsExitClose(debug));
             App.Ui(() => debug.Close());
             Assert.False(App.Ui(() => debug.Visible || debug.IsDisposed));
         }
