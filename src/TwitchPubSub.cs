@@ -1,6 +1,7 @@
 #nullable disable
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Authentication;
 using System.Threading;
@@ -217,11 +218,11 @@ namespace SelloutBits
             }
         }
 
-        private void HeartbeatLoop()
+        private void HeartbeatLoop(WebSocket socket)
         {
-            // The loop ends as soon as the socket is replaced or closed. Each Opened event starts
-            // a fresh loop, so only one should be running per live socket.
-            while (Globals.CheckInstance() && this.ws != null && this.ws.State == WebSocketState.Open)
+            // The loop ends as soon as its socket is replaced or closed. Each Opened event starts
+            // a fresh loop for the socket that opened, so only one runs per live socket.
+            while (Globals.CheckInstance() && this.ws == socket && socket.State == WebSocketState.Open)
             {
                 DateTime? lastPong = this.LastPong;
                 // LastPong stays null until the first PONG arrives, so a server that never answers
@@ -231,7 +232,7 @@ namespace SelloutBits
                 if (lastPong.HasValue && (DateAndTime.Now - lastPong.GetValueOrDefault()).TotalMilliseconds > 120000.0)
                 {
                     // The reconnect runs on its own task because it replaces ws, and this loop
-                    // ends on its next check once the old socket is no longer open.
+                    // ends on its next check once its socket is no longer the current one.
                     var task = new Task(() =>
                     {
                         this.reconnect();
@@ -241,7 +242,7 @@ namespace SelloutBits
                     task.Start();
                 }
                 else
-                    ws.Send("{\"type\": \"PING\"}");
+                    socket.Send("{\"type\": \"PING\"}");
                 // One ping per minute. The loop only checks the socket state after each sleep, so
                 // a closed socket can hold this thread for up to a minute.
                 Thread.Sleep(60000);
@@ -252,13 +253,18 @@ namespace SelloutBits
         {
             // The heartbeat starts before the LISTEN messages are sent and runs on a pool thread,
             // so the Opened handler returns without blocking the socket's event thread.
-            var task = new Task(HeartbeatLoop);
+            var task = new Task(() => HeartbeatLoop((WebSocket) sender));
             task.ContinueWith(Globals.HandleTaskError,
                 TaskContinuationOptions.OnlyOnFaulted);
             task.Start();
             // Every stored channel is subscribed again on each open. This is what restores all
-            // topics after a reconnect, because the new socket starts with no subscriptions.
-            foreach (KeyValuePair<int, string> channel in this.Channels)
+            // topics after a reconnect, because the new socket starts with no subscriptions. The
+            // channels are copied under the lock, since Listen and Unlisten change them from the
+            // window's thread.
+            KeyValuePair<int, string>[] channels;
+            lock (this.Channels)
+                channels = this.Channels.ToArray();
+            foreach (KeyValuePair<int, string> channel in channels)
             {
                 JObject jobject1 = new JObject();
                 jobject1["type"] = (JToken)"LISTEN";
@@ -283,7 +289,8 @@ namespace SelloutBits
                 return;
             // The channel is stored even while the socket is closed; ws_Opened sends its LISTEN
             // later.
-            this.Channels[UserId] = OAuth;
+            lock (this.Channels)
+                this.Channels[UserId] = OAuth;
             if (this.ws == null || this.ws.State != WebSocketState.Open)
                 return;
             JObject jobject1 = new JObject();
@@ -323,7 +330,8 @@ namespace SelloutBits
                 jobject1["data"] = (JToken)jobject2;
                 this.ws.Send(((object)jobject1).ToString());
             }
-            this.Channels.Remove(UserId);
+            lock (this.Channels)
+                this.Channels.Remove(UserId);
         }
 
         private void ws_Error(object sender, ErrorEventArgs e)
@@ -533,10 +541,18 @@ namespace SelloutBits
 
         private void ws_Closed(object sender, EventArgs e)
         {
-            // The handlers are detached through the setter after the dispose. The heartbeat loop
-            // then sees null and ends.
+            // The server or the network closed the socket. The handlers are detached through the
+            // setter after the dispose, the heartbeat loop then sees its socket gone and ends, and
+            // a new socket is opened as on a RECONNECT.
             this.ws.Dispose();
             this.ws = (WebSocket) null;
+            var task = new Task(() =>
+            {
+                this.reconnect();
+            });
+            task.ContinueWith(Globals.HandleTaskError,
+                TaskContinuationOptions.OnlyOnFaulted);
+            task.Start();
         }
 
         private void reconnect()
@@ -544,11 +560,16 @@ namespace SelloutBits
             // LastPong is cleared so that the new connection starts with no silence timer until
             // its own first PONG.
             this.LastPong = new DateTime?();
-            // Close can raise Closed, which calls ws_Closed and also disposes the socket and sets
-            // it to null.
-            this.ws.Close();
-            this.ws.Dispose();
+            // The socket is detached through the setter before it is closed, so the Closed event
+            // that Close raises no longer reaches ws_Closed. It is already gone when ws_Closed
+            // started this reconnect.
+            WebSocket ws = this.ws;
             this.ws = (WebSocket) null;
+            if (ws != null)
+            {
+                ws.Close();
+                ws.Dispose();
+            }
             // The three second pause spaces out connection attempts; after it, nothing reconnects
             // if the application instance check fails.
             Thread.Sleep(3000);

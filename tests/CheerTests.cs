@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Xunit;
 
 namespace SelloutBits.Tests
@@ -20,6 +21,25 @@ namespace SelloutBits.Tests
             App.Twitch.WaitFor(mark, "NICK streamer", 20000);
             App.Twitch.WaitFor(mark, "JOIN #streamer");
             Assert.True(App.Ui(() => App.Form.Bot.Connected));
+
+            // PubSub listens again on a new socket, and only that socket's heartbeat pings it:
+            // one PING a minute, not one more for the old socket's loop.
+            App.Twitch.WaitFor(mark, "\"auth_token\": \"streamertoken\"", 20000);
+            Thread.Sleep(1500);
+            mark = App.Twitch.Mark();
+            Thread.Sleep(60500);
+            Assert.Single(App.Twitch.Since(mark), x => x.Contains("\"PING\""));
+
+            // A PubSub socket that the server drops is replaced, and listens again.
+            using (var dropping = StandIn.Start(null))
+            {
+                Environment.SetEnvironmentVariable("TWITCH_PUBSUB", dropping.Addresses()["TWITCH_PUBSUB"]);
+                new TwitchPubSub().Listen(1001, "streamertoken");
+                dropping.WaitFor(0, "\"auth_token\": \"streamertoken\"");
+                App.Twitch.PointProgramAtIt();
+                mark = App.Twitch.Mark();
+            }
+            App.Twitch.WaitFor(mark, "\"auth_token\": \"streamertoken\"", 20000);
         }
 
         [Fact]
