@@ -1466,10 +1466,12 @@ namespace SelloutBits
 
             S = Settings.Load();
             // Restoring values raises TextChanged and CheckedChanged, and those handlers save S
-            // straight back. Nothing is lost because they write the values just loaded.
+            // straight back. Nothing is lost because they write the values just loaded; the saved
+            // window state is read first, since setting Size saves the current one over it.
+            var windowState = S.WindowState;
             Location = S.Location;
             Size = S.Size;
-            WindowState = S.WindowState;
+            WindowState = windowState;
             OAuthTxt.Text = S.OAuth;
             TimeoutCommandTxt.Text = S.TimeoutCommand;
             TimeoutEnabledCB.Checked = S.TimeoutEnabled;
@@ -1995,9 +1997,9 @@ namespace SelloutBits
                                                     }
                                                 }
 
-                                                // Sends whatever is left over. After a flush, this
-                                                // may be only the "/me " prefix.
-                                                if (S.CommunityVIPSendMessage && sb.Length > 0)
+                                                // Sends whatever is left over, unless a flush left
+                                                // only the "/me " prefix.
+                                                if (S.CommunityVIPSendMessage && sb.ToString() != "/me ")
                                                 {
                                                     Bot.SendMessage(UserName, sb.ToString());
                                                 }
@@ -2150,7 +2152,7 @@ namespace SelloutBits
                                                 }
                                             }
 
-                                            if (S.CommunityVIPSendMessage && sb.Length > 0)
+                                            if (S.CommunityVIPSendMessage && sb.ToString() != "/me ")
                                             {
                                                 Bot.SendMessage(UserName, sb.ToString());
                                             }
@@ -2480,8 +2482,8 @@ namespace SelloutBits
             if (S.VIPForSubEnabled)
             {
                 // When subs are set to grant a timeout, the timeout length is taken from the
-                // gift-sub length settings, even for a normal subscription. The subscriber times
-                // themselves out, with "I" as the sender in the chat reason.
+                // tier's sub length settings. The subscriber times themselves out, with "I" as
+                // the sender in the chat reason.
                 if (S.VIPForSubIsTimeout)
                 {
                     int subLength;
@@ -2489,18 +2491,18 @@ namespace SelloutBits
                     {
                         case (short)2:
                             {
-                                subLength = S.T2GiftSubLength;
+                                subLength = S.T2SubLength;
                                 break;
                             }
                         case (short)3:
                             {
-                                subLength = S.T3GiftSubLength;
+                                subLength = S.T3SubLength;
                                 break;
                             }
 
                         default:
                             {
-                                subLength = S.T1GiftSubLength;
+                                subLength = S.T1SubLength;
                                 break;
                             }
                     }

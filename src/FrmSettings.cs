@@ -477,8 +477,8 @@ namespace SelloutBits
                             }
                         }
                     }
-                    // Sends whatever is left after the last full chunk.
-                    if (Globals.INSTANCE.S.CommunityVIPSendMessage && announce.Length > 0)
+                    // Sends whatever is left after the last full chunk, unless that is only "/me ".
+                    if (Globals.INSTANCE.S.CommunityVIPSendMessage && announce.ToString() != "/me ")
                     {
                         Globals.INSTANCE.Bot.SendMessage(Globals.INSTANCE.UserName, announce.ToString());
                     }
@@ -545,7 +545,7 @@ namespace SelloutBits
                             }
                         }
                     }
-                    if (Globals.INSTANCE.S.CommunityVIPSendMessage && announce.Length > 0)
+                    if (Globals.INSTANCE.S.CommunityVIPSendMessage && announce.ToString() != "/me ")
                     {
                         Globals.INSTANCE.Bot.SendMessage(Globals.INSTANCE.UserName, announce.ToString());
                     }
@@ -769,22 +769,23 @@ namespace SelloutBits
                             rows[0].Cells[2].Value = "N/A";
                             rows[1].Cells[1].Value = usersinchat;
                             // Percentages are rounded to 2 places. For example, 45 users in chat
-                            // with 300 viewers shows "15% of viewers".
-                            rows[1].Cells[2].Value = Math.Round(usersinchat / (double)streamers * 100d, 2) + "% of viewers";
+                            // with 300 viewers shows "15% of viewers". With no viewers (offline)
+                            // or nobody in chat, a share shows "N/A".
+                            rows[1].Cells[2].Value = streamers == 0 ? "N/A" : Math.Round(usersinchat / (double)streamers * 100d, 2) + "% of viewers";
                             rows[2].Cells[1].Value = staffs;
-                            rows[2].Cells[2].Value = Math.Round(staffs / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[2].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(staffs / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[3].Cells[1].Value = admins;
-                            rows[3].Cells[2].Value = Math.Round(admins / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[3].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(admins / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[4].Cells[1].Value = globalmods;
-                            rows[4].Cells[2].Value = Math.Round(globalmods / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[4].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(globalmods / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[5].Cells[1].Value = mods;
-                            rows[5].Cells[2].Value = Math.Round(mods / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[5].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(mods / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[6].Cells[1].Value = vips;
-                            rows[6].Cells[2].Value = Math.Round(vips / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[6].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(vips / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[7].Cells[1].Value = viewers;
-                            rows[7].Cells[2].Value = Math.Round(viewers / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[7].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(viewers / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[8].Cells[1].Value = activechatters;
-                            rows[8].Cells[2].Value = Math.Round(activechatters / (double)usersinchat * 100d, 2) + "% of users in chat";
+                            rows[8].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(activechatters / (double)usersinchat * 100d, 2) + "% of users in chat";
                         });
 
                         // Names already in UserIDMap reuse the cached id and are removed from
@@ -917,11 +918,11 @@ namespace SelloutBits
                             {
                                 DataGridViewRowCollection rows = StatsDGV.Rows;
                                 rows[8].Cells[1].Value = activechatters;
-                                rows[8].Cells[2].Value = Math.Round(activechatters / (double)usersinchat * 100d, 2) + "% of users in chat";
+                                rows[8].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(activechatters / (double)usersinchat * 100d, 2) + "% of users in chat";
                                 rows[9].Cells[1].Value = subs;
-                                rows[9].Cells[2].Value = Math.Round(subs / (double)usersinchat * 100d, 2) + "% of users in chat";
+                                rows[9].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(subs / (double)usersinchat * 100d, 2) + "% of users in chat";
                                 rows[10].Cells[1].Value = follows;
-                                rows[10].Cells[2].Value = Math.Round(follows / (double)usersinchat * 100d, 2) + "% of users in chat";
+                                rows[10].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(follows / (double)usersinchat * 100d, 2) + "% of users in chat";
                             });
 
                             sec += 1;

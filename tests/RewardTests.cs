@@ -28,11 +28,15 @@ namespace SelloutBits.Tests
             App.Twitch.Send("gift gifty giftee 1000");
             Sent(mark, "/vip giftee");
 
-            // Set to time out instead: the gift lengths serve, 120 s for tier 2.
-            App.Ui(() => settings.SubRewardTimeoutRB.Checked = true);
+            // Set to time out instead: the tier's sub length serves, not the gift length.
+            App.Ui(() =>
+            {
+                settings.SubRewardTimeoutRB.Checked = true;
+                settings.T2SubNUD.Value = 90;
+            });
             mark = App.Twitch.Mark();
             App.Twitch.Send("sub subtwo 2000");
-            Sent(mark, "/timeout subtwo 120 I redeemed timeout.");
+            Sent(mark, "/timeout subtwo 90 I redeemed timeout.");
             App.Ui(() =>
             {
                 settings.SubRewardVIPRB.Checked = true;
