@@ -57,7 +57,8 @@ namespace SelloutBits
         {
             get
             {
-                return FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion.Replace(".0", "");
+                // Only trailing zero parts are dropped, so 1.0.5.0 reads 1.0.5.
+                return Regex.Replace(FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion, @"(\.0)+$", "");
             }
         }
 

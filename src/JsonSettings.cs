@@ -65,18 +65,22 @@ namespace SelloutBits
             {
                 Directory.CreateDirectory(directoryName);
             }
-            if (File.Exists(SavePath))
-            {
-                File.Delete(SavePath);
-            }
             bool result;
             try
             {
+                // The settings are written to a file beside the old one, which is replaced only
+                // once the new one is whole, so a failed write keeps the previous settings.
+                string tempPath = SavePath + ".tmp";
                 var jsonSerializer = new JsonSerializer();
-                using (var streamWriter = new StreamWriter(SavePath))
+                using (var streamWriter = new StreamWriter(tempPath))
                 {
                     jsonSerializer.Serialize(streamWriter, s);
                 }
+                if (File.Exists(SavePath))
+                {
+                    File.Delete(SavePath);
+                }
+                File.Move(tempPath, SavePath);
             }
             catch (Exception ex)
             {
