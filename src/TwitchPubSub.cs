@@ -1,4 +1,3 @@
-#nullable disable
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SuperSocket.ClientEngine;
@@ -69,7 +67,7 @@ namespace SelloutBits
           TwitchPubSub sender,
           int BitCount,
           string Message,
-          bool IsAnonymouse,
+          bool IsAnonymous,
           int UserId,
           string UserName);
 
@@ -83,12 +81,12 @@ namespace SelloutBits
         {
             add
             {
-                this.RawMessageEvent = (RawMessageEventHandler) Delegate.Combine((Delegate) this.RawMessageEvent, (Delegate) value);
+                this.RawMessageEvent = (RawMessageEventHandler) Delegate.Combine(this.RawMessageEvent, value);
             }
 
             remove
             {
-                this.RawMessageEvent = (RawMessageEventHandler) Delegate.Remove((Delegate) this.RawMessageEvent, (Delegate) value);
+                this.RawMessageEvent = (RawMessageEventHandler) Delegate.Remove(this.RawMessageEvent, value);
             }
         }
 
@@ -98,12 +96,12 @@ namespace SelloutBits
         {
             add
             {
-                this.ErrorThrownEvent = (ErrorThrownEventHandler) Delegate.Combine((Delegate) this.ErrorThrownEvent, (Delegate) value);
+                this.ErrorThrownEvent = (ErrorThrownEventHandler) Delegate.Combine(this.ErrorThrownEvent, value);
             }
 
             remove
             {
-                this.ErrorThrownEvent = (ErrorThrownEventHandler) Delegate.Remove((Delegate) this.ErrorThrownEvent, (Delegate) value);
+                this.ErrorThrownEvent = (ErrorThrownEventHandler) Delegate.Remove(this.ErrorThrownEvent, value);
             }
         }
 
@@ -113,12 +111,12 @@ namespace SelloutBits
         {
             add
             {
-                this.RewardRedeemedEvent = (RewardRedeemedEventHandler) Delegate.Combine((Delegate) this.RewardRedeemedEvent, (Delegate) value);
+                this.RewardRedeemedEvent = (RewardRedeemedEventHandler) Delegate.Combine(this.RewardRedeemedEvent, value);
             }
 
             remove
             {
-                this.RewardRedeemedEvent = (RewardRedeemedEventHandler) Delegate.Remove((Delegate) this.RewardRedeemedEvent, (Delegate) value);
+                this.RewardRedeemedEvent = (RewardRedeemedEventHandler) Delegate.Remove(this.RewardRedeemedEvent, value);
             }
         }
 
@@ -128,12 +126,12 @@ namespace SelloutBits
         {
             add
             {
-                this.BitsReceivedEvent = (BitsReceivedEventHandler) Delegate.Combine((Delegate) this.BitsReceivedEvent, (Delegate) value);
+                this.BitsReceivedEvent = (BitsReceivedEventHandler) Delegate.Combine(this.BitsReceivedEvent, value);
             }
 
             remove
             {
-                this.BitsReceivedEvent = (BitsReceivedEventHandler) Delegate.Remove((Delegate) this.BitsReceivedEvent, (Delegate) value);
+                this.BitsReceivedEvent = (BitsReceivedEventHandler) Delegate.Remove(this.BitsReceivedEvent, value);
             }
         }
 
@@ -143,12 +141,12 @@ namespace SelloutBits
         {
             add
             {
-                this.SubscriptionReceivedEvent = (SubscriptionReceivedEventHandler) Delegate.Combine((Delegate) this.SubscriptionReceivedEvent, (Delegate) value);
+                this.SubscriptionReceivedEvent = (SubscriptionReceivedEventHandler) Delegate.Combine(this.SubscriptionReceivedEvent, value);
             }
 
             remove
             {
-                this.SubscriptionReceivedEvent = (SubscriptionReceivedEventHandler) Delegate.Remove((Delegate) this.SubscriptionReceivedEvent, (Delegate) value);
+                this.SubscriptionReceivedEvent = (SubscriptionReceivedEventHandler) Delegate.Remove(this.SubscriptionReceivedEvent, value);
             }
         }
 
@@ -158,20 +156,18 @@ namespace SelloutBits
         {
             add
             {
-                this.GiftSubscriptionReceivedEvent = (GiftSubscriptionReceivedEventHandler) Delegate.Combine((Delegate) this.GiftSubscriptionReceivedEvent, (Delegate) value);
+                this.GiftSubscriptionReceivedEvent = (GiftSubscriptionReceivedEventHandler) Delegate.Combine(this.GiftSubscriptionReceivedEvent, value);
             }
 
             remove
             {
-                this.GiftSubscriptionReceivedEvent = (GiftSubscriptionReceivedEventHandler) Delegate.Remove((Delegate) this.GiftSubscriptionReceivedEvent, (Delegate) value);
+                this.GiftSubscriptionReceivedEvent = (GiftSubscriptionReceivedEventHandler) Delegate.Remove(this.GiftSubscriptionReceivedEvent, value);
             }
         }
 
         public TwitchPubSub()
         {
-            this.ws = (WebSocket) null;
             this.Channels = new Dictionary<int, string>();
-            this.LastPong = new DateTime?();
             this.ws = new WebSocket(Globals.PubSubAddress);
             this.ws.Open();
         }
@@ -193,27 +189,25 @@ namespace SelloutBits
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler eventHandler = new EventHandler(this.ws_Opened);
-                EventHandler<MessageReceivedEventArgs> eventHandler2 = new EventHandler<MessageReceivedEventArgs>(this.ws_MessageReceived);
-                EventHandler<ErrorEventArgs> eventHandler3 = new EventHandler<ErrorEventArgs>(this.ws_Error);
-                EventHandler eventHandler4 = new EventHandler(this.ws_Closed);
-                WebSocket ws = this._ws;
-                if (ws != null)
+                EventHandler opened = new EventHandler(this.ws_Opened);
+                EventHandler<MessageReceivedEventArgs> messageReceived = new EventHandler<MessageReceivedEventArgs>(this.ws_MessageReceived);
+                EventHandler<ErrorEventArgs> error = new EventHandler<ErrorEventArgs>(this.ws_Error);
+                EventHandler closed = new EventHandler(this.ws_Closed);
+                if (this._ws != null)
                 {
-                    ws.Opened -= eventHandler;
-                    ws.Error -= eventHandler3;
-                    ws.MessageReceived -= eventHandler2;
-                    ws.Closed -= eventHandler4;
+                    this._ws.Opened -= opened;
+                    this._ws.Error -= error;
+                    this._ws.MessageReceived -= messageReceived;
+                    this._ws.Closed -= closed;
                 }
 
                 this._ws = value;
-                WebSocket ws2 = this._ws;
-                if (ws2 != null)
+                if (this._ws != null)
                 {
-                    ws2.Opened += eventHandler;
-                    ws2.Error += eventHandler3;
-                    ws2.MessageReceived += eventHandler2;
-                    ws2.Closed += eventHandler4;
+                    this._ws.Opened += opened;
+                    this._ws.Error += error;
+                    this._ws.MessageReceived += messageReceived;
+                    this._ws.Closed += closed;
                 }
             }
         }
@@ -229,7 +223,7 @@ namespace SelloutBits
                 // any ping never triggers this reconnect. Once a PONG is seen, two silent minutes
                 // since it force a reconnect; with a sixty second sleep that is noticed on the
                 // second or third pass.
-                if (lastPong.HasValue && (DateAndTime.Now - lastPong.GetValueOrDefault()).TotalMilliseconds > 120000.0)
+                if (lastPong.HasValue && (DateTime.Now - lastPong.GetValueOrDefault()).TotalMilliseconds > 120000.0)
                 {
                     // The reconnect runs on its own task because it replaces ws, and this loop
                     // ends on its next check once its socket is no longer the current one.
@@ -266,17 +260,17 @@ namespace SelloutBits
                 channels = this.Channels.ToArray();
             foreach (KeyValuePair<int, string> channel in channels)
             {
-                JObject jobject1 = new JObject();
-                jobject1["type"] = (JToken)"LISTEN";
-                JObject jobject2 = new JObject();
-                JArray jarray = new JArray();
-                jarray.Add((JToken)("channel-points-channel-v1." + channel.Key.ToString()));
-                jarray.Add((JToken)("channel-bits-events-v2." + channel.Key.ToString()));
-                jarray.Add((JToken)("channel-subscribe-events-v1." + channel.Key.ToString()));
-                jobject2["topics"] = (JToken)jarray;
-                jobject2["auth_token"] = (JToken)channel.Value;
-                jobject1["data"] = (JToken)jobject2;
-                this.ws.Send(((object)jobject1).ToString());
+                JObject request = new JObject();
+                request["type"] = "LISTEN";
+                JObject data = new JObject();
+                JArray topics = new JArray();
+                topics.Add("channel-points-channel-v1." + channel.Key.ToString());
+                topics.Add("channel-bits-events-v2." + channel.Key.ToString());
+                topics.Add("channel-subscribe-events-v1." + channel.Key.ToString());
+                data["topics"] = topics;
+                data["auth_token"] = channel.Value;
+                request["data"] = data;
+                this.ws.Send(request.ToString());
             }
         }
 
@@ -293,17 +287,17 @@ namespace SelloutBits
                 this.Channels[UserId] = OAuth;
             if (this.ws == null || this.ws.State != WebSocketState.Open)
                 return;
-            JObject jobject1 = new JObject();
-            jobject1["type"] = (JToken)"LISTEN";
-            JObject jobject2 = new JObject();
-            JArray jarray = new JArray();
-            jarray.Add((JToken)("channel-points-channel-v1." + UserId.ToString()));
-            jarray.Add((JToken)("channel-bits-events-v2." + UserId.ToString()));
-            jarray.Add((JToken)("channel-subscribe-events-v1." + UserId.ToString()));
-            jobject2["topics"] = (JToken)jarray;
-            jobject2["auth_token"] = (JToken)OAuth;
-            jobject1["data"] = (JToken)jobject2;
-            this.ws.Send(((object)jobject1).ToString());
+            JObject request = new JObject();
+            request["type"] = "LISTEN";
+            JObject data = new JObject();
+            JArray topics = new JArray();
+            topics.Add("channel-points-channel-v1." + UserId.ToString());
+            topics.Add("channel-bits-events-v2." + UserId.ToString());
+            topics.Add("channel-subscribe-events-v1." + UserId.ToString());
+            data["topics"] = topics;
+            data["auth_token"] = OAuth;
+            request["data"] = data;
+            this.ws.Send(request.ToString());
         }
 
         /// <summary>
@@ -316,19 +310,19 @@ namespace SelloutBits
                 return;
             if (this.ws != null && this.ws.State == WebSocketState.Open)
             {
-                JObject jobject1 = new JObject();
-                jobject1["type"] = (JToken)"UNLISTEN";
-                JObject jobject2 = new JObject();
-                JArray jarray = new JArray();
-                jarray.Add((JToken)("channel-points-channel-v1." + UserId.ToString()));
-                jarray.Add((JToken)("channel-bits-events-v2." + UserId.ToString()));
-                jarray.Add((JToken)("channel-subscribe-events-v1." + UserId.ToString()));
-                jobject2["topics"] = (JToken)jarray;
+                JObject request = new JObject();
+                request["type"] = "UNLISTEN";
+                JObject data = new JObject();
+                JArray topics = new JArray();
+                topics.Add("channel-points-channel-v1." + UserId.ToString());
+                topics.Add("channel-bits-events-v2." + UserId.ToString());
+                topics.Add("channel-subscribe-events-v1." + UserId.ToString());
+                data["topics"] = topics;
                 // UNLISTEN sends the same token that was used for LISTEN. It is read before the
                 // entry is removed below.
-                jobject2["auth_token"] = (JToken)this.Channels[UserId];
-                jobject1["data"] = (JToken)jobject2;
-                this.ws.Send(((object)jobject1).ToString());
+                data["auth_token"] = this.Channels[UserId];
+                request["data"] = data;
+                this.ws.Send(request.ToString());
             }
             lock (this.Channels)
                 this.Channels.Remove(UserId);
@@ -353,14 +347,14 @@ namespace SelloutBits
             // further, so one bad frame never breaks the receive loop.
             try
             {
-                JObject jobject = JObject.Parse(e.Message);
-                string s = jobject["type"].ToString();
-                if (Operators.CompareString(s, "PONG", false) == 0)
+                JObject frame = JObject.Parse(e.Message);
+                string type = frame["type"].ToString();
+                if (type == "PONG")
                 {
                     // Any PONG resets the reply clock, whichever ping it answers.
-                    this.LastPong = new DateTime?(DateAndTime.Now);
+                    this.LastPong = DateTime.Now;
                 }
-                else if (Operators.CompareString(s, "RECONNECT", false) == 0)
+                else if (type == "RECONNECT")
                 {
                     // The server asks for a reconnect; it is done off this receive thread because
                     // reconnect closes and disposes the socket that raised this event.
@@ -372,49 +366,49 @@ namespace SelloutBits
                         TaskContinuationOptions.OnlyOnFaulted);
                     task.Start();
                 }
-                else if (Operators.CompareString(s, "RESPONSE", false) == 0)
+                else if (type == "RESPONSE")
                 {
                     // A RESPONSE with a missing or blank error acknowledges a LISTEN or UNLISTEN
                     // and is ignored.
-                    if (!jobject.ContainsKey("error") || string.IsNullOrWhiteSpace(jobject["error"].ToString()))
+                    if (!frame.ContainsKey("error") || string.IsNullOrWhiteSpace(frame["error"].ToString()))
                         return;
                     ErrorThrownEventHandler errorThrownEvent = this.ErrorThrownEvent;
                     if (errorThrownEvent == null)
                         return;
-                    errorThrownEvent(this, new Exception(jobject["error"].ToString()));
+                    errorThrownEvent(this, new Exception(frame["error"].ToString()));
                 }
-                else if (Operators.CompareString(s, "MESSAGE", false) == 0)
+                else if (type == "MESSAGE")
                 {
-                    JObject jobject2 = (JObject)jobject["data"];
+                    JObject data = (JObject)frame["data"];
                     // Only the part before the first dot is compared, so
                     // "channel-bits-events-v2.123" matches the bits branch for any channel.
-                    string s2 = jobject2["topic"].ToString().Split('.')[0];
+                    string topic = data["topic"].ToString().Split('.')[0];
 
-                    if (Operators.CompareString(s2, "channel-points-channel-v1", false) == 0)
+                    if (topic == "channel-points-channel-v1")
                     {
                         // The message field is itself a JSON string and has to be parsed a second
                         // time.
-                        JObject jobject3 = JObject.Parse(jobject2["message"].ToString());
-                        if (Operators.CompareString(jobject3["type"].ToString(), "reward-redeemed", false) == 0)
+                        JObject message = JObject.Parse(data["message"].ToString());
+                        if (message["type"].ToString() == "reward-redeemed")
                         {
-                            JObject jobject4 = (JObject) jobject3["data"];
-                            JObject jobject5 = (JObject) jobject4["redemption"];
-                            JObject jobject6 = (JObject) jobject5["user"];
-                            JObject jobject7 = (JObject) jobject5["reward"];
-                            long result;
+                            JObject messageData = (JObject) message["data"];
+                            JObject redemption = (JObject) messageData["redemption"];
+                            JObject user = (JObject) redemption["user"];
+                            JObject reward = (JObject) redemption["reward"];
+                            long channelId;
 
                             // channel_id is a string in the payload, so it is parsed here, and a
                             // failure falls to the catch below.
-                            if (!long.TryParse(jobject7["channel_id"].ToString().Trim(), out result))
+                            if (!long.TryParse(reward["channel_id"].ToString().Trim(), out channelId))
                                 throw new Exception("Error converting channel_id");
 
                             // Image choice goes from largest to smallest size, the custom image
                             // first and then default_image. If none is found, ImageUrl stays
                             // empty.
                             string ImageUrl = "";
-                            if (jobject7.ContainsKey("image") && jobject7["image"].Type == JTokenType.Object)
+                            if (reward.ContainsKey("image") && reward["image"].Type == JTokenType.Object)
                             {
-                                JObject image = (JObject) jobject7["image"];
+                                JObject image = (JObject) reward["image"];
                                 if (image.ContainsKey("url_4x"))
                                     ImageUrl = image["url_4x"].ToString();
                                 else if (image.ContainsKey("url_2x"))
@@ -423,9 +417,9 @@ namespace SelloutBits
                                     ImageUrl = image["url_1x"].ToString();
                             }
 
-                            if (string.IsNullOrWhiteSpace(ImageUrl) && jobject7.ContainsKey("default_image") && jobject7["default_image"].Type == JTokenType.Object)
+                            if (string.IsNullOrWhiteSpace(ImageUrl) && reward.ContainsKey("default_image") && reward["default_image"].Type == JTokenType.Object)
                             {
-                                JObject defaultImage = (JObject) jobject7["default_image"];
+                                JObject defaultImage = (JObject) reward["default_image"];
                                 if (defaultImage.ContainsKey("url_4x"))
                                     ImageUrl = defaultImage["url_4x"].ToString();
                                 else if (defaultImage.ContainsKey("url_2x"))
@@ -439,33 +433,33 @@ namespace SelloutBits
                                 return;
                             // user_input is optional, and an empty string stands in when it is
                             // missing.
-                            rewardRedeemedEvent(this, result, (string) jobject7["id"], (string) jobject7["title"], (int) jobject7["cost"], (int) jobject6["id"], (string) jobject6["login"], (string) jobject6["display_name"], (string) (jobject5.ContainsKey("user_input") ? jobject5["user_input"] : (JToken) ""), ImageUrl);
+                            rewardRedeemedEvent(this, channelId, (string) reward["id"], (string) reward["title"], (int) reward["cost"], (int) user["id"], (string) user["login"], (string) user["display_name"], (string) (redemption.ContainsKey("user_input") ? redemption["user_input"] : (JToken) ""), ImageUrl);
                         }
                         else
                             MessageBox.Show("Unknown response from PubSub. Send the following to Robin:" + Constants.vbCrLf + e.Message, "Unknown output", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
-                    else if (Operators.CompareString(s2, "channel-bits-events-v2", false) == 0)
+                    else if (topic == "channel-bits-events-v2")
                     {
-                        JObject jobject3 = JObject.Parse(jobject2["message"].ToString());
+                        JObject message = JObject.Parse(data["message"].ToString());
                         // Only frames whose context is "cheer", in any letter case, are reported;
                         // all other bits contexts are dropped without a message.
-                        if (!jobject3.ContainsKey("context") || !jobject3["context"].ToString().Equals("cheer", StringComparison.OrdinalIgnoreCase))
+                        if (!message.ContainsKey("context") || !message["context"].ToString().Equals("cheer", StringComparison.OrdinalIgnoreCase))
                             return;
-                        bool flag = (bool) jobject3["is_anonymous"];
+                        bool isAnonymous = (bool) message["is_anonymous"];
                         BitsReceivedEventHandler bitsReceivedEvent = this.BitsReceivedEvent;
                         if (bitsReceivedEvent == null)
                             return;
                         // For an anonymous cheer, user_id and user_name are not read. -1 and an
                         // empty name are passed in their place.
-                        bitsReceivedEvent(this, (int) jobject3["bits_used"], jobject3.ContainsKey("chat_message") ? jobject3["chat_message"].ToString() : "", flag, flag ? -1 : (int) jobject3["user_id"], flag ? "" : (string) jobject3["user_name"]);
+                        bitsReceivedEvent(this, (int) message["bits_used"], message.ContainsKey("chat_message") ? message["chat_message"].ToString() : "", isAnonymous, isAnonymous ? -1 : (int) message["user_id"], isAnonymous ? "" : (string) message["user_name"]);
                     }
-                    else if (Operators.CompareString(s2, "channel-subscribe-events-v1", false) == 0)
+                    else if (topic == "channel-subscribe-events-v1")
                     {
-                        JObject jobject3 = JObject.Parse(jobject2["message"].ToString());
+                        JObject message = JObject.Parse(data["message"].ToString());
                         TwitchPubSub.SubscriptionContext Context;
                         // "extendsub" is folded into Sub and "resubgift" into Subgift. An unknown
                         // context is shown to the user and then dropped.
-                        switch (jobject3["context"].ToString())
+                        switch (message["context"].ToString())
                         {
                             case "sub":
                             case "extendsub":
@@ -488,20 +482,20 @@ namespace SelloutBits
                         // Tier defaults to 1 for any plan other than "2000" or "3000", so "1000"
                         // and "Prime" both give 1.
                         short Tier = 1;
-                        switch (jobject3["sub_plan"].ToString())
+                        switch (message["sub_plan"].ToString())
                         {
                             case "2000":
-                                Tier = (short) 2;
+                                Tier = 2;
                                 break;
                             case "3000":
-                                Tier = (short) 3;
+                                Tier = 3;
                                 break;
                         }
-                        string left = "";
+                        string subMessage = "";
                         // sub_message is expected to be an object with a message field; if it is
                         // missing, the message is empty.
-                        if (jobject3.ContainsKey("sub_message"))
-                            left = jobject3["sub_message"]["message"].ToString();
+                        if (message.ContainsKey("sub_message"))
+                            subMessage = message["sub_message"]["message"].ToString();
                         if (Context == TwitchPubSub.SubscriptionContext.Sub || Context == TwitchPubSub.SubscriptionContext.Resub)
                         {
                             SubscriptionReceivedEventHandler subscriptionReceivedEvent = this.SubscriptionReceivedEvent;
@@ -509,7 +503,7 @@ namespace SelloutBits
                                 return;
                             // Missing month counts become -1, so handlers can tell them apart from
                             // zero.
-                            subscriptionReceivedEvent(this, Context, (int) jobject3["user_id"], (string) jobject3["user_name"], (string) jobject3["display_name"], Tier, jobject3.ContainsKey("cumulative-months") ? (int) jobject3["cumulative-months"] : -1, jobject3.ContainsKey("streak-months") ? (int) jobject3["streak-months"] : -1, left);
+                            subscriptionReceivedEvent(this, Context, (int) message["user_id"], (string) message["user_name"], (string) message["display_name"], Tier, message.ContainsKey("cumulative-months") ? (int) message["cumulative-months"] : -1, message.ContainsKey("streak-months") ? (int) message["streak-months"] : -1, subMessage);
                         }
                         else
                         {
@@ -519,7 +513,7 @@ namespace SelloutBits
                             // The gifter fields are optional, since an anonymous gift may lack
                             // them, and take -1 or an empty string. The recipient fields are
                             // required.
-                            subscriptionReceivedEvent(this, Context, jobject3.ContainsKey("user_id") ? (int) jobject3["user_id"] : -1, jobject3.ContainsKey("user_name") ? (string) jobject3["user_name"] : "", jobject3.ContainsKey("display_name") ? (string) jobject3["display_name"] : "", (int) jobject3["recipient_id"], (string) jobject3["recipient_user_name"], (string) jobject3["recipient_display_name"], Tier, jobject3.ContainsKey("months") ? (int) jobject3["months"] : -1);
+                            subscriptionReceivedEvent(this, Context, message.ContainsKey("user_id") ? (int) message["user_id"] : -1, message.ContainsKey("user_name") ? (string) message["user_name"] : "", message.ContainsKey("display_name") ? (string) message["display_name"] : "", (int) message["recipient_id"], (string) message["recipient_user_name"], (string) message["recipient_display_name"], Tier, message.ContainsKey("months") ? (int) message["months"] : -1);
                         }
                     }
                     else
@@ -532,10 +526,7 @@ namespace SelloutBits
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                Globals.HandleError(exception, nameof (ws_MessageReceived));
-                ProjectData.ClearProjectError();
+                Globals.HandleError(ex, nameof(ws_MessageReceived));
             }
         }
 
@@ -545,7 +536,7 @@ namespace SelloutBits
             // setter after the dispose, the heartbeat loop then sees its socket gone and ends, and
             // a new socket is opened as on a RECONNECT.
             this.ws.Dispose();
-            this.ws = (WebSocket) null;
+            this.ws = null;
             var task = new Task(() =>
             {
                 this.reconnect();
@@ -559,12 +550,12 @@ namespace SelloutBits
         {
             // LastPong is cleared so that the new connection starts with no silence timer until
             // its own first PONG.
-            this.LastPong = new DateTime?();
+            this.LastPong = null;
             // The socket is detached through the setter before it is closed, so the Closed event
             // that Close raises no longer reaches ws_Closed. It is already gone when ws_Closed
             // started this reconnect.
             WebSocket ws = this.ws;
-            this.ws = (WebSocket) null;
+            this.ws = null;
             if (ws != null)
             {
                 ws.Close();
