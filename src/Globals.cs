@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace SelloutBits
 {
@@ -18,7 +17,7 @@ namespace SelloutBits
         static Globals()
         {
             ErrorsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),"SelloutBits\\Errors.txt");
-            RandX = new Random();
+            Rand = new Random();
         }
         private delegate void TryInvokeDelegate(Delegate del);
         public static FrmMain INSTANCE
@@ -50,7 +49,7 @@ namespace SelloutBits
         {
             get
             {
-                return Convert.ToChar(1);
+                return '\u0001';
             }
         }
         public static string Version
@@ -155,10 +154,9 @@ namespace SelloutBits
             sb.Append(Environment.NewLine + Environment.NewLine);
             // Splitting on both CR and LF and dropping empties normalises line endings. Blank
             // lines from the exception text are filtered out below.
-            var lines = ex.ToString().Split(new char[] {Convert.ToChar(13), Convert.ToChar(10)}, StringSplitOptions.RemoveEmptyEntries);
-            for (int I = 0, l = lines.Length; I < l;  I += 1)
+            var lines = ex.ToString().Split(new char[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string line in lines)
             {
-                string line = lines[I];
                 if (!string.IsNullOrWhiteSpace(line))
                     sb.AppendLine(line); 
             }
@@ -179,10 +177,8 @@ namespace SelloutBits
                     sw.WriteLine(Environment.NewLine);
                 }
             }
-            catch (Exception ex2)
+            catch (Exception)
             {
-                ProjectData.SetProjectError(ex2);
-                ProjectData.ClearProjectError();
             }
             MessageBox.Show(sb.ToString(),"Error in " + method);
         }
@@ -210,34 +206,33 @@ namespace SelloutBits
             return input.IndexOf(search, StringComparison.OrdinalIgnoreCase) > -1;
         }
 
-        private static readonly Random RandX;
+        private static readonly Random Rand;
 
-        public static object NextRand()
+        public static int NextRand()
         {
-            // Random is not thread-safe, so every draw takes this lock. Results are boxed as
-            // object.
-            lock (RandX)
+            // Random is not thread-safe, so every draw takes this lock.
+            lock (Rand)
             {
-                return RandX.Next();
+                return Rand.Next();
             }
         }
 
-        public static object NextRand(int maxValue)
+        public static int NextRand(int maxValue)
         {
-            lock (RandX)
+            lock (Rand)
             {
-                return RandX.Next(maxValue);
+                return Rand.Next(maxValue);
             }
         }
 
         /// <summary>
         /// minValue is inclusive and maxValue exclusive: (1, 7) yields 1 to 6.
         /// </summary>
-        public static object NextRand(int minValue, int maxValue)
+        public static int NextRand(int minValue, int maxValue)
         {
-            lock (RandX)
+            lock (Rand)
             {
-                return RandX.Next(minValue, maxValue);
+                return Rand.Next(minValue, maxValue);
             }
         }
     }
