@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.IO;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace SelloutBits
 {
@@ -33,21 +32,17 @@ namespace SelloutBits
                     var jsonSerializer = new JsonSerializer();
                     using (var text = File.OpenText(SavePath))
                     {
-                        result = jsonSerializer.Deserialize<T>(new JsonTextReader(text));
-                        return result;
+                        return jsonSerializer.Deserialize<T>(new JsonTextReader(text));
                     }
                 }
                 catch (Exception ex)
                 {
-                    ProjectData.SetProjectError(ex);
-                    Exception e = ex;
                     // With ThrowErrors false, a corrupt or unreadable file yields a fresh default
                     // instance instead.
                     if (ThrowErrors)
                     {
-                        throw e;
+                        throw ex;
                     }
-                    ProjectData.ClearProjectError();
                 }
                 result = Activator.CreateInstance<T>();
             }
@@ -65,7 +60,6 @@ namespace SelloutBits
             {
                 Directory.CreateDirectory(directoryName);
             }
-            bool result;
             try
             {
                 // The settings are written to a file beside the old one, which is replaced only
@@ -84,22 +78,13 @@ namespace SelloutBits
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
-                Exception e = ex;
                 if (ThrowErrors)
                 {
-                    throw e;
+                    throw ex;
                 }
-                result = false;
-                ProjectData.ClearProjectError();
-                return result;
+                return false;
             }
-            result = true;
-            return result;
-        }
-
-        public JsonSettings()
-        {
+            return true;
         }
     }
 }
