@@ -17,7 +17,7 @@ namespace SelloutBits
 		{
 			try
 			{
-				var reader = new StreamReader(stream, encode);
+				var reader = new StreamReader(stream, encoding);
 				string line;
 				while (Volatile.Read(ref reading) && (line = reader.ReadLine()) != null)
 				{

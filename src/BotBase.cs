@@ -192,7 +192,7 @@ namespace SelloutBits
 		private Thread sendThread = null;
 		private Thread pingThread = null;
 
-		private Encoding encode = Encoding.UTF8;
+		private Encoding encoding = Encoding.UTF8;
 
 		private DateTime lastPing;
 
@@ -373,8 +373,8 @@ namespace SelloutBits
 			value = value.Replace("\\\\", "{*BACKSLASH1234*}");
 			value = value.Replace("\\:", ";");
 			value = value.Replace("\\s", " ");
-			value = value.Replace("\\r", Convert.ToChar(13).ToString());
-			value = value.Replace("\\n", Convert.ToChar(10).ToString());
+			value = value.Replace("\\r", "\r");
+			value = value.Replace("\\n", "\n");
 			value = value.Replace("{*BACKSLASH1234*}", "\\");
 			return value;
 		}
@@ -436,7 +436,7 @@ namespace SelloutBits
 			// Trims one character at a time until the UTF-8 size is at most 500 bytes, so a
 			// multi-byte character counts by its bytes, not as one char. A null or over-long
 			// message is never rejected here.
-			while (encode.GetByteCount(message) > 500)
+			while (encoding.GetByteCount(message) > 500)
 			{
 				message = message.Substring(0, message.Length - 1);
 			}
@@ -548,7 +548,7 @@ namespace SelloutBits
 		{
 			if (stream != null)
 			{
-				var b = encode.GetBytes(s);
+				var b = encoding.GetBytes(s);
 				if (this.SendRaw(b))
 				{
 					Globals.TryInvoke(() =>
