@@ -1186,7 +1186,7 @@ namespace SelloutBits
             ForeignNames = new Dictionary<string, string>();
             _Bits = 0L;
             // Debug mode is on when any command-line argument contains "debug", in any case.
-            _debugging = Enumerable.Any(My.MyProject.Application.CommandLineArgs, x => Globals.ContainsIgnoreCase(x, "debug"));
+            _debugging = My.MyProject.Application.CommandLineArgs.Any(x => Globals.ContainsIgnoreCase(x, "debug"));
 
             InitializeComponent();
             LocationChanged += FrmMain_LocationChanged;
@@ -1459,7 +1459,7 @@ namespace SelloutBits
                     System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Settings.SettingsFile));
                     System.IO.File.Move("Settings.json", Settings.SettingsFile);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
@@ -1496,7 +1496,7 @@ namespace SelloutBits
 
         private void SetTitle()
         {
-            Text = $"({UserName}) Sellout with Bits - By Welsavan - {Conversions.ToString(Bits)} bits this session";
+            Text = $"({UserName}) Sellout with Bits - By Welsavan - {Bits} bits this session";
         }
 
         private void PopulateTimeoutLevels()
@@ -1620,7 +1620,7 @@ namespace SelloutBits
                                         SetTitle();
                                         // The header is removed before the bits actions call.
                                         wc.Headers.Remove("Authorization");
-                                        var actions = (JArray)JObject.Parse(wc.DownloadString($@"{Globals.ApiAddress}/v5/bits/actions?channel_id={Conversions.ToString(UserID)}"))["actions"];
+                                        var actions = (JArray)JObject.Parse(wc.DownloadString($@"{Globals.ApiAddress}/v5/bits/actions?channel_id={UserID}"))["actions"];
                                         // The channel's cheer prefixes are added to the seeded
                                         // "bonus" entry. Logging in again appends them a second
                                         // time.
@@ -1754,8 +1754,6 @@ namespace SelloutBits
 
         private void Bot_BitsMessageReceived(BotBase sender, BotBase.IrcMessage iMsg, long bits)
         {
-            // Copied into a local so the lambdas below capture a fixed value.
-            var bits2 = bits;
             UserIDMap[iMsg.UserId] = iMsg.Sender;
             // Subscriber state comes from the badges tag of the cheer message itself, so SubMap
             // reflects the most recent message from that user.
@@ -1763,16 +1761,16 @@ namespace SelloutBits
             SubMap[iMsg.UserId] = sub;
             // Cheering counts as chat activity, which puts the cheerer into the random pools.
             Chatters[iMsg.Sender] = DateTime.Now;
-            if (S.EmoteOnlyEnabled && bits2 >= S.EmoteOnlyMinimumBits)
+            if (S.EmoteOnlyEnabled && bits >= S.EmoteOnlyMinimumBits)
             {
                 // The chance is EmoteChanceX in EmoteChanceY, and subscribers have Y halved when
                 // EmoteChanceSubs is on. For example, with X=1 and Y=10, the roll NextRand(10)
                 // must come in under 1; a subscriber rolls NextRand(5) instead. Bits are counted
                 // here only when the roll succeeds, and a command in the same cheer can count them
                 // again.
-                if (Conversions.ToInteger(Globals.NextRand((int)Math.Round(S.EmoteChanceSubs && sub ? S.EmoteChanceY / 2d : S.EmoteChanceY))) < S.EmoteChanceX)
+                if (Globals.NextRand((int)Math.Round(S.EmoteChanceSubs && sub ? S.EmoteChanceY / 2d : S.EmoteChanceY)) < S.EmoteChanceX)
                 {
-                    Bits = Bits + bits2;
+                    Bits += bits;
                     Bot.SendMessage(UserName, S.EmoteOnlyChatMessage);
                     Bot.SendMessage(UserName, "/emoteonly");
                     if (S.EmoteOnlyTimeout.HasValue)
@@ -1797,7 +1795,7 @@ namespace SelloutBits
                 // Walks the word list from the end so that RemoveAt does not shift words that are
                 // still to be checked. For "cheer100 cheer50 bob", removing index 1 and then index
                 // 0 leaves "bob" in place.
-                for (int j = l.Count - 1, i = j; i >= 0; i += -1)
+                for (int i = l.Count - 1; i >= 0; i--)
                 {
                     var s = l[i];
                     // A word only counts as a cheer if it is a known prefix followed by digits.
@@ -1836,11 +1834,11 @@ namespace SelloutBits
                 // The commands are compared ignoring case, against the text currently in the boxes
                 // rather than the saved settings. Timeout is checked first, then VIP, then
                 // immunity.
-                if (Operators.CompareString(cmdLower, TimeoutCommandTxt.Text.ToLower(), false) == 0)
+                if (cmdLower == TimeoutCommandTxt.Text.ToLower())
                 {
                     if (TimeoutEnabledCB.Checked)
                     {
-                        Bits = Bits + bits2;
+                        Bits += bits;
                         // A timeout cheer with no target does nothing, but its bits are still
                         // counted.
                         if (args.Length > 0)
@@ -1849,10 +1847,10 @@ namespace SelloutBits
                             // A level whose Bits and MaxBits both equal the cheer amount wins over
                             // any range that also contains it. With levels 100..500 and 300..300,
                             // a cheer of 300 picks the 300..300 level.
-                            var sl = S.TimeoutLevels.Where(x => x.Bits == bits2 && x.MaxBits == bits2);
-                            if (sl.Count() > 0)
+                            var exact = S.TimeoutLevels.Where(x => x.Bits == bits && x.MaxBits == bits);
+                            if (exact.Count() > 0)
                             {
-                                L = sl.First();
+                                L = exact.First();
                             }
                             else
                             {
@@ -1860,10 +1858,10 @@ namespace SelloutBits
                                 // is used, in list order. If no range holds it, L stays null and
                                 // nothing happens, but the bits are still added to the session
                                 // total.
-                                var sl2 = S.TimeoutLevels.Where(x => bits2 >= x.Bits && bits2 <= x.MaxBits);
-                                if (sl2.Count() > 0)
+                                var ranges = S.TimeoutLevels.Where(x => bits >= x.Bits && bits <= x.MaxBits);
+                                if (ranges.Count() > 0)
                                 {
-                                    L = sl2.First();
+                                    L = ranges.First();
                                 }
                             }
 
@@ -1929,19 +1927,19 @@ namespace SelloutBits
                                             // share. For example, 1000 bits over 3 viewers gives
                                             // 333 each (rounded). That share may match a different
                                             // level, or none at all.
-                                            var bitsPerUser = (int)Math.Round(bits2 / (double)num);
+                                            var bitsPerUser = (int)Math.Round(bits / (double)num);
                                             L = null;
-                                            sl = S.TimeoutLevels.Where(x => x.Bits == bitsPerUser && x.MaxBits == bitsPerUser);
-                                            if (sl.Count() > 0)
+                                            exact = S.TimeoutLevels.Where(x => x.Bits == bitsPerUser && x.MaxBits == bitsPerUser);
+                                            if (exact.Count() > 0)
                                             {
-                                                L = sl.First();
+                                                L = exact.First();
                                             }
                                             else
                                             {
-                                                var sl3 = S.TimeoutLevels.Where(x => bitsPerUser >= x.Bits && bitsPerUser <= x.MaxBits);
-                                                if (sl3.Count() > 0)
+                                                var ranges = S.TimeoutLevels.Where(x => bitsPerUser >= x.Bits && bitsPerUser <= x.MaxBits);
+                                                if (ranges.Count() > 0)
                                                 {
-                                                    L = sl3.First();
+                                                    L = ranges.First();
                                                 }
                                             }
 
@@ -1951,9 +1949,9 @@ namespace SelloutBits
                                                 // Draws without replacement, removing each winner
                                                 // from the pool so nobody is picked twice. The loop
                                                 // stops early if the pool runs out.
-                                                for (int i = 1, i2 = num; i <= i2; i++)
+                                                for (int i = 1; i <= num; i++)
                                                 {
-                                                    var luckyUser = lChatters.ElementAt(Conversions.ToInteger(Globals.NextRand(lChatters.Count)));
+                                                    var luckyUser = lChatters.ElementAt(Globals.NextRand(lChatters.Count));
                                                     luckyUsers.Add(luckyUser);
                                                     lChatters.Remove(luckyUser);
                                                     if (lChatters.Count == 0)
@@ -1965,7 +1963,7 @@ namespace SelloutBits
                                                 // Winners are sorted so the announced list reads
                                                 // alphabetically rather than in draw order.
                                                 luckyUsers.Sort();
-                                                var sb = new StringBuilder("/me " + iMsg.DisplayName + " randomly gave " + Conversions.ToString(L.Seconds) + " second" + (L.Seconds != 1L ? "s" : "") + " of timeout to " + Conversions.ToString(luckyUsers.Count) + " viewers: ");
+                                                var sb = new StringBuilder("/me " + iMsg.DisplayName + " randomly gave " + L.Seconds + " second" + (L.Seconds != 1L ? "s" : "") + " of timeout to " + luckyUsers.Count + " viewers: ");
                                                 var first = true;
                                                 foreach (var luckyUser in luckyUsers)
                                                 {
@@ -1989,7 +1987,7 @@ namespace SelloutBits
                                                         // several messages.
                                                         if (sb.Length >= 475)
                                                         {
-                                                            Bot.SendMessage(Globals.INSTANCE.UserName, sb.ToString());
+                                                            Bot.SendMessage(UserName, sb.ToString());
                                                             sb.Clear();
                                                             sb.Append("/me ");
                                                             first = true;
@@ -2018,23 +2016,23 @@ namespace SelloutBits
                         }
                     }
                 }
-                else if (Operators.CompareString(cmdLower, VIPCommandTxt.Text.ToLower(), false) == 0)
+                else if (cmdLower == VIPCommandTxt.Text.ToLower())
                 {
                     if (VIPEnabledCB.Checked)
                     {
-                        Bits = Bits + bits2;
+                        Bits += bits;
                         BitLevel L = null;
-                        var sl = S.VIPLevels.Where(x => x.Bits == bits2 && x.MaxBits == bits2);
-                        if (sl.Count() > 0)
+                        var exact = S.VIPLevels.Where(x => x.Bits == bits && x.MaxBits == bits);
+                        if (exact.Count() > 0)
                         {
-                            L = sl.First();
+                            L = exact.First();
                         }
                         else
                         {
-                            var sl2 = S.VIPLevels.Where(x => bits2 >= x.Bits && bits2 <= x.MaxBits);
-                            if (sl2.Count() > 0)
+                            var ranges = S.VIPLevels.Where(x => bits >= x.Bits && bits <= x.MaxBits);
+                            if (ranges.Count() > 0)
                             {
-                                L = sl2.First();
+                                L = ranges.First();
                             }
                         }
 
@@ -2091,28 +2089,28 @@ namespace SelloutBits
                                         // As with timeouts, the per-viewer share picks the level.
                                         // For example, 600 bits over 2 viewers looks up the level
                                         // for 300.
-                                        var bitsPerUser = (int)Math.Round(bits2 / (double)num);
+                                        var bitsPerUser = (int)Math.Round(bits / (double)num);
                                         L = null;
-                                        sl = S.VIPLevels.Where(x => x.Bits == bitsPerUser && x.MaxBits == bitsPerUser);
-                                        if (sl.Count() > 0)
+                                        exact = S.VIPLevels.Where(x => x.Bits == bitsPerUser && x.MaxBits == bitsPerUser);
+                                        if (exact.Count() > 0)
                                         {
-                                            L = sl.First();
+                                            L = exact.First();
                                         }
                                         else
                                         {
-                                            var sl3 = S.VIPLevels.Where(x => bitsPerUser >= x.Bits && bitsPerUser <= x.MaxBits);
-                                            if (sl3.Count() > 0)
+                                            var ranges = S.VIPLevels.Where(x => bitsPerUser >= x.Bits && bitsPerUser <= x.MaxBits);
+                                            if (ranges.Count() > 0)
                                             {
-                                                L = sl3.First();
+                                                L = ranges.First();
                                             }
                                         }
 
                                         if (L is object)
                                         {
                                             var luckyUsers = new List<string>();
-                                            for (int i = 1, i2 = num; i <= i2; i++)
+                                            for (int i = 1; i <= num; i++)
                                             {
-                                                var luckyUser = lChatters.ElementAt(Conversions.ToInteger(Globals.NextRand(lChatters.Count)));
+                                                var luckyUser = lChatters.ElementAt(Globals.NextRand(lChatters.Count));
                                                 luckyUsers.Add(luckyUser);
                                                 lChatters.Remove(luckyUser);
                                                 if (lChatters.Count == 0)
@@ -2122,7 +2120,7 @@ namespace SelloutBits
                                             }
 
                                             luckyUsers.Sort();
-                                            var sb = new StringBuilder("/me " + iMsg.DisplayName + " gifted " + Conversions.ToString(L.Seconds) + " second" + (L.Seconds != 1L ? "s" : "") + " VIP to " + Conversions.ToString(luckyUsers.Count) + " viewers: ");
+                                            var sb = new StringBuilder("/me " + iMsg.DisplayName + " gifted " + L.Seconds + " second" + (L.Seconds != 1L ? "s" : "") + " VIP to " + luckyUsers.Count + " viewers: ");
                                             var first = true;
                                             foreach (var luckyUser in luckyUsers)
                                             {
@@ -2144,7 +2142,7 @@ namespace SelloutBits
                                                     sb.Append(luckyUser);
                                                     if (sb.Length >= 475)
                                                     {
-                                                        Bot.SendMessage(Globals.INSTANCE.UserName, sb.ToString());
+                                                        Bot.SendMessage(UserName, sb.ToString());
                                                         sb.Clear();
                                                         sb.Append("/me ");
                                                         first = true;
@@ -2168,23 +2166,23 @@ namespace SelloutBits
 
                     }
                 }
-                else if (Operators.CompareString(cmdLower, S.TimeoutImmunityCommand.ToLower(), false) == 0 && S.TimeoutImmunityEnabled)
+                else if (cmdLower == S.TimeoutImmunityCommand.ToLower() && S.TimeoutImmunityEnabled)
                 {
-                    Bits = Bits + bits2;
+                    Bits += bits;
                     BitLevel L = null;
                     // Immunity purchases are priced with the timeout levels, so the seconds bought
                     // equal the timeout that the same cheer would buy.
-                    var sl = S.TimeoutLevels.Where(x => x.Bits == bits2 && x.MaxBits == bits2);
-                    if (sl.Count() > 0)
+                    var exact = S.TimeoutLevels.Where(x => x.Bits == bits && x.MaxBits == bits);
+                    if (exact.Count() > 0)
                     {
-                        L = sl.First();
+                        L = exact.First();
                     }
                     else
                     {
-                        var sl2 = S.TimeoutLevels.Where(x => bits2 >= x.Bits && bits2 <= x.MaxBits);
-                        if (sl2.Count() > 0)
+                        var ranges = S.TimeoutLevels.Where(x => bits >= x.Bits && bits <= x.MaxBits);
+                        if (ranges.Count() > 0)
                         {
-                            L = sl2.First();
+                            L = ranges.First();
                         }
                     }
 
@@ -2224,11 +2222,11 @@ namespace SelloutBits
                             {
                                 if (Globals.EqualsIgnoreCase(target, iMsg.Sender))
                                 {
-                                    Bot.SendMessage(UserName, "/me " + iMsg.DisplayName + " now has " + Conversions.ToString(immunity) + " second" + (immunity != 1L ? "s" : "") + " worth of immunity from cheer timeouts.");
+                                    Bot.SendMessage(UserName, "/me " + iMsg.DisplayName + " now has " + immunity + " second" + (immunity != 1L ? "s" : "") + " worth of immunity from cheer timeouts.");
                                 }
                                 else
                                 {
-                                    Bot.SendMessage(UserName, "/me " + iMsg.DisplayName + " has gifted " + target + " immunity from cheer timeouts. They now have " + Conversions.ToString(immunity) + " second" + (immunity != 1L ? "s" : "") + " worth of immunity.");
+                                    Bot.SendMessage(UserName, "/me " + iMsg.DisplayName + " has gifted " + target + " immunity from cheer timeouts. They now have " + immunity + " second" + (immunity != 1L ? "s" : "") + " worth of immunity.");
                                 }
                             }
 
@@ -2238,7 +2236,7 @@ namespace SelloutBits
                                 // target, followed by any extra arguments as the reason. This
                                 // skips TimeoutUser, so it is not reduced by the immunity just
                                 // added.
-                                Bot.SendMessage(UserName, "/timeout " + target + " " + Conversions.ToString(L.Seconds) + (args.Length > 1 ? " " + string.Join(" ", args.Skip(1).ToArray()) : ""));
+                                Bot.SendMessage(UserName, "/timeout " + target + " " + L.Seconds + (args.Length > 1 ? " " + string.Join(" ", args.Skip(1).ToArray()) : ""));
                             }
                         }
                     }
@@ -2354,7 +2352,7 @@ namespace SelloutBits
 
             // Messages from "jtv" are not counted as viewer activity, so that name never lands in
             // the random pools.
-            if (Operators.CompareString(iMsg.Sender, "jtv", false) != 0)
+            if (iMsg.Sender != "jtv")
             {
                 Chatters[iMsg.Sender] = DateTime.Now;
             }
@@ -2476,7 +2474,7 @@ namespace SelloutBits
         {
             // Lower-cased so the name matches the lower-case keys in VIPUsers, Mods and VIPs.
             var uName = UserName.ToLower();
-            Debug.SubsLB.Items.Add(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss]: ") + uName + " subscribed for " + Conversions.ToString(CumulativeMonths) + " month(s) at T" + Conversions.ToString((int)Tier));
+            Debug.SubsLB.Items.Add(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss]: ") + uName + " subscribed for " + CumulativeMonths + " month(s) at T" + Tier);
             Debug.SubsLB.SelectedIndex = Debug.SubsLB.Items.Count - 1;
             SubMap[UserId] = true;
             if (S.VIPForSubEnabled)
@@ -2489,12 +2487,12 @@ namespace SelloutBits
                     int subLength;
                     switch (Tier)
                     {
-                        case (short)2:
+                        case 2:
                             {
                                 subLength = S.T2SubLength;
                                 break;
                             }
-                        case (short)3:
+                        case 3:
                             {
                                 subLength = S.T3SubLength;
                                 break;
@@ -2514,12 +2512,12 @@ namespace SelloutBits
                     int subLength;
                     switch (Tier)
                     {
-                        case (short)2:
+                        case 2:
                             {
                                 subLength = S.T2SubLength;
                                 break;
                             }
-                        case (short)3:
+                        case 3:
                             {
                                 subLength = S.T3SubLength;
                                 break;
@@ -2558,7 +2556,7 @@ namespace SelloutBits
             // SubRewardGiftedIsRecipient decides whether the gifter or the recipient receives the
             // perk. The recipient is always marked as a subscriber.
             var uName = (S.SubRewardGiftedIsRecipient ? RecipientUserName : UserName).ToLower();
-            Debug.SubsLB.Items.Add(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss]: ") + uName + " gifted a subscription to " + RecipientUserName + " at T" + Conversions.ToString((int)Tier));
+            Debug.SubsLB.Items.Add(DateTime.Now.ToString("[yyyy-MM-dd HH:mm:ss]: ") + uName + " gifted a subscription to " + RecipientUserName + " at T" + Tier);
             Debug.SubsLB.SelectedIndex = Debug.SubsLB.Items.Count - 1;
             SubMap[RecipientUserId] = true;
             // Anonymous or missing names are skipped, since the perk needs a chat name to act on.
@@ -2569,12 +2567,12 @@ namespace SelloutBits
                     int subLength;
                     switch (Tier)
                     {
-                        case (short)2:
+                        case 2:
                             {
                                 subLength = S.T2GiftSubLength;
                                 break;
                             }
-                        case (short)3:
+                        case 3:
                             {
                                 subLength = S.T3GiftSubLength;
                                 break;
@@ -2594,12 +2592,12 @@ namespace SelloutBits
                     int subLength;
                     switch (Tier)
                     {
-                        case (short)2:
+                        case 2:
                             {
                                 subLength = S.T2GiftSubLength;
                                 break;
                             }
-                        case (short)3:
+                        case 3:
                             {
                                 subLength = S.T3GiftSubLength;
                                 break;
@@ -2700,14 +2698,14 @@ namespace SelloutBits
 
             target = target.ToLower();
             var isRandom = false;
-            if (Operators.CompareString(target, "?", false) == 0)
+            if (target == "?")
             {
                 // The "?" pool here uses every tracked chatter without the 60-minute window. It
                 // honours mod exemption, staff, the owner and excluded users.
                 var lChatters = Chatters.ToList().Where(x => !string.IsNullOrWhiteSpace(x.Key)).Where(x => (!S.ModsExemptTimeout || !Mods.Contains(x.Key.ToLower()))).Where(x => !Globals.EqualsIgnoreCase(UserName, x.Key) && !Staff.Contains(x.Key.ToLower()) && !Globals.EqualsIgnoreCase(target, x.Key) && !S.ExcludedUsers.Any(x2 => Globals.EqualsIgnoreCase(x2, x.Key))).Select(x => x.Key.Trim().ToLower()).ToList();
                 if (lChatters.Count > 0)
                 {
-                    target = lChatters.ElementAt(Conversions.ToInteger(Globals.NextRand(lChatters.Count))).ToLower();
+                    target = lChatters.ElementAt(Globals.NextRand(lChatters.Count)).ToLower();
                 }
                 else
                 {
@@ -2744,7 +2742,7 @@ namespace SelloutBits
                         S.Save();
                         if (!debugging && (S.TimeoutImmunitySendUpdateMessage || isRandom))
                         {
-                            Bot.SendMessage(UserName, sender + " just tried to time out " + target + " but they were immune. They have " + (immunity <= 0L ? "no immunity left." : Conversions.ToString(immunity) + " second" + (immunity != 1L ? "s" : "") + " of immunity left."));
+                            Bot.SendMessage(UserName, sender + " just tried to time out " + target + " but they were immune. They have " + (immunity <= 0L ? "no immunity left." : immunity + " second" + (immunity != 1L ? "s" : "") + " of immunity left."));
                         }
                     }
                     else
@@ -2765,7 +2763,7 @@ namespace SelloutBits
                                 }
                                 else
                                 {
-                                    Bot.SendMessage(UserName, "/me " + sender + " just used the last of " + target + "'s immunity and timed them out for " + Conversions.ToString(seconds) + " second" + (seconds != 1L ? "s" : "") + ".");
+                                    Bot.SendMessage(UserName, "/me " + sender + " just used the last of " + target + "'s immunity and timed them out for " + seconds + " second" + (seconds != 1L ? "s" : "") + ".");
                                 }
                             }
                         }
@@ -2789,7 +2787,7 @@ namespace SelloutBits
                     }
 
                     // The trailing text becomes the timeout reason shown to moderators.
-                    Bot.SendMessage(UserName, "/timeout " + target + " " + Conversions.ToString(seconds) + " " + sender + " redeemed timeout.");
+                    Bot.SendMessage(UserName, "/timeout " + target + " " + seconds + " " + sender + " redeemed timeout.");
                     if (isRandom)
                     {
                         Bot.SendMessage(UserName, "/me Random timeout given to: " + target);
@@ -2818,12 +2816,12 @@ namespace SelloutBits
 
             target = target.ToLower();
             var isRandom = false;
-            if (Operators.CompareString(target, "?", false) == 0)
+            if (target == "?")
             {
                 var lChatters = Chatters.ToList().Where(x => !string.IsNullOrWhiteSpace(x.Key)).Where(x => !Globals.EqualsIgnoreCase(UserName, x.Key) && (!Mods.Contains(x.Key.ToLower()))).Where(x => !Globals.EqualsIgnoreCase(target, x.Key) && !S.ExcludedUsers.Any(x2 => Globals.EqualsIgnoreCase(x2, x.Key))).Select(x => x.Key.Trim().ToLower()).ToList();
                 if (lChatters.Count > 0)
                 {
-                    target = lChatters.ElementAt(Conversions.ToInteger(Globals.NextRand(lChatters.Count))).ToLower();
+                    target = lChatters.ElementAt(Globals.NextRand(lChatters.Count)).ToLower();
                 }
                 else
                 {
