@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 using Newtonsoft.Json.Linq;
 
 namespace SelloutBits
@@ -72,9 +71,6 @@ namespace SelloutBits
                 TimeoutImmunityGiftingCB.Checked = settings.TimeoutImmunityGifting;
                 TimeoutImmunitySendPurchaseMessageCB.Checked = settings.TimeoutImmunitySendPurchaseMessage;
                 TimeoutImmunitySendUpdateMessageCB.Checked = settings.TimeoutImmunitySendUpdateMessage;
-
-                // Clears only the local reference; the shared settings object is unchanged.
-                settings = null;
 
                 ResetStatsDGV();
             }
@@ -139,7 +135,7 @@ namespace SelloutBits
         {
             if (ExcludedLB.SelectedIndex >= 0)
             {
-                Globals.INSTANCE.S.ExcludedUsers.Remove(Conversions.ToString(ExcludedLB.SelectedItem));
+                Globals.INSTANCE.S.ExcludedUsers.Remove((string)ExcludedLB.SelectedItem);
                 Globals.INSTANCE.S.Save();
                 PopulateExcludedUsers();
             }
@@ -434,11 +430,11 @@ namespace SelloutBits
                     // with 4 candidates times out 4.
                     amount = Math.Min(users.Count, amount);
                     var targets = new List<string>();
-                    for (int i = 1, loopTo = amount; i <= loopTo; i++)
+                    for (int i = 1; i <= amount; i++)
                     {
                         // Draws without replacement: each pick is removed from the pool, so nobody
                         // is chosen twice.
-                        string target = users.ElementAt(Conversions.ToInteger(Globals.NextRand(users.Count)));
+                        string target = users.ElementAt(Globals.NextRand(users.Count));
                         targets.Add(target);
                         users.Remove(target);
                         if (users.Count == 0)
@@ -447,7 +443,7 @@ namespace SelloutBits
                     // Sorted so the announcement lists names alphabetically rather than in draw
                     // order.
                     targets.Sort();
-                    var announce = new StringBuilder("/me I randomly gave " + Conversions.ToString(length) + " second" + ((length != 1L) ? "s" : "") + " of timeout to " + Conversions.ToString(targets.Count) + " viewers: ");
+                    var announce = new StringBuilder("/me I randomly gave " + length + " second" + ((length != 1L) ? "s" : "") + " of timeout to " + targets.Count + " viewers: ");
                     bool first = true;
                     foreach (var target in targets)
                     {
@@ -511,16 +507,16 @@ namespace SelloutBits
                     // VIP, amount is zero or less and the loop below does not run.
                     amount = Math.Min(amount, 100 - Globals.INSTANCE.VIPs.Count);
                     var targets = new List<string>();
-                    for (int i = 1, loopTo = amount; i <= loopTo; i++)
+                    for (int i = 1; i <= amount; i++)
                     {
-                        string target = users.ElementAt(Conversions.ToInteger(Globals.NextRand(users.Count)));
+                        string target = users.ElementAt(Globals.NextRand(users.Count));
                         targets.Add(target);
                         users.Remove(target);
                         if (users.Count == 0)
                             break;
                     }
                     targets.Sort();
-                    var announce = new StringBuilder("/me I randomly gifted " + Conversions.ToString(length) + " second" + ((length != 1L) ? "s" : "") + " VIP to " + Conversions.ToString(targets.Count) + " viewers: ");
+                    var announce = new StringBuilder("/me I randomly gifted " + length + " second" + ((length != 1L) ? "s" : "") + " VIP to " + targets.Count + " viewers: ");
                     bool first = true;
                     foreach (var target in targets)
                     {
@@ -750,13 +746,13 @@ namespace SelloutBits
 
                         wc.Headers["Client-ID"] = "YOUR_CLIENT_ID";
                         wc.Headers.Add(HttpRequestHeader.Authorization, "Bearer " + Globals.INSTANCE.OAuth);
-                        result = wc.DownloadString(Globals.ApiAddress + "/helix/streams?user_id=" + Conversions.ToString(userid));
+                        result = wc.DownloadString(Globals.ApiAddress + "/helix/streams?user_id=" + userid);
                         total += 1;
                         j = JObject.Parse(result);
                         JArray data = (JArray)j["data"];
                         // An empty data array means the stream is offline, so the viewer count is
                         // 0.
-                        int streamers = data.Count == 0 ? 0 : (int)data[0]["viewer_count"];
+                        int streamViewers = data.Count == 0 ? 0 : (int)data[0]["viewer_count"];
 
                         // Counts unique non-bot names from all categories.
                         int usersinchat = users.Count;
@@ -765,13 +761,13 @@ namespace SelloutBits
                         DGVAction(StatsDGV, () =>
                         {
                             DataGridViewRowCollection rows = StatsDGV.Rows;
-                            rows[0].Cells[1].Value = streamers;
+                            rows[0].Cells[1].Value = streamViewers;
                             rows[0].Cells[2].Value = "N/A";
                             rows[1].Cells[1].Value = usersinchat;
                             // Percentages are rounded to 2 places. For example, 45 users in chat
                             // with 300 viewers shows "15% of viewers". With no viewers (offline)
                             // or nobody in chat, a share shows "N/A".
-                            rows[1].Cells[2].Value = streamers == 0 ? "N/A" : Math.Round(usersinchat / (double)streamers * 100d, 2) + "% of viewers";
+                            rows[1].Cells[2].Value = streamViewers == 0 ? "N/A" : Math.Round(usersinchat / (double)streamViewers * 100d, 2) + "% of viewers";
                             rows[2].Cells[1].Value = staffs;
                             rows[2].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(staffs / (double)usersinchat * 100d, 2) + "% of users in chat";
                             rows[3].Cells[1].Value = admins;
@@ -803,7 +799,7 @@ namespace SelloutBits
                         // Helix takes up to 100 logins per request. For example, 250 names give 3
                         // requests of 100, 100 and 50.
                         int partitions = (int)Math.Ceiling(users.Count / (double)100);
-                        for (int i = 1, loopTo = partitions; i <= loopTo; i++)
+                        for (int i = 1; i <= partitions; i++)
                         {
                             // Page i covers items (i - 1) * 100 up to i * 100 - 1.
                             var query = users.Skip((i - 1) * 100).Take(100).ToList();
@@ -822,15 +818,13 @@ namespace SelloutBits
                             if (!string.IsNullOrWhiteSpace(result) && !result.Contains(@"error"": ""Not Found""") && !result.Contains(@"""data"":[]"))
                             {
                                 j = JObject.Parse(result);
+                                data = (JArray)j["data"];
+                                foreach (JObject jo in data)
                                 {
-                                    data = (JArray)j["data"];
-                                    foreach (JObject jo in data)
-                                    {
-                                        ids.Add((int)jo["id"]);
-                                        // Caches the id-to-login pair so the next run skips this
-                                        // lookup.
-                                        Globals.INSTANCE.UserIDMap[(int)jo["id"]] = (string)jo["login"];
-                                    }
+                                    ids.Add((int)jo["id"]);
+                                    // Caches the id-to-login pair so the next run skips this
+                                    // lookup.
+                                    Globals.INSTANCE.UserIDMap[(int)jo["id"]] = (string)jo["login"];
                                 }
                             }
                         }
@@ -841,22 +835,20 @@ namespace SelloutBits
                         // One progress step per id, and each step does up to two requests.
                         SetPBMax(StatsPB, ids.Count);
 
-                        int sec = 0;
                         foreach (int id in ids)
                         {
-                            string sid = Conversions.ToString(id);
                             // SubMap caches both outcomes, so a known subscriber or non-subscriber
                             // needs no request.
-                            if (Globals.INSTANCE.SubMap.ContainsKey(Conversions.ToInteger(sid)))
+                            if (Globals.INSTANCE.SubMap.ContainsKey(id))
                             {
-                                if (Globals.INSTANCE.SubMap[Conversions.ToInteger(sid)])
+                                if (Globals.INSTANCE.SubMap[id])
                                 {
                                     subs += 1;
                                 }
                             }
                             else
                             {
-                                result = wc.DownloadString(Globals.ApiAddress + "/helix/subscriptions?broadcaster_id=" + Conversions.ToString(userid) + "&user_id=" + sid);
+                                result = wc.DownloadString(Globals.ApiAddress + "/helix/subscriptions?broadcaster_id=" + userid + "&user_id=" + id);
                                 total += 1;
                                 if (total > 750)
                                 {
@@ -867,30 +859,28 @@ namespace SelloutBits
                                 if (!string.IsNullOrWhiteSpace(result) && !result.Contains(@"error"": ""Not Found""") && !result.Contains(@"""data"":[]"))
                                 {
                                     j = JObject.Parse(result);
+                                    data = (JArray)j["data"];
+                                    if (data.Count > 0)
                                     {
-                                        data = (JArray)j["data"];
-                                        if (data.Count > 0)
-                                        {
-                                            subs += 1;
-                                            Globals.INSTANCE.SubMap[Conversions.ToInteger(sid)] = true;
-                                        }
-                                        else
-                                        {
-                                            Globals.INSTANCE.SubMap[Conversions.ToInteger(sid)] = false;
-                                        }
+                                        subs += 1;
+                                        Globals.INSTANCE.SubMap[id] = true;
+                                    }
+                                    else
+                                    {
+                                        Globals.INSTANCE.SubMap[id] = false;
                                     }
                                 }
                                 else
                                 {
                                     // A blank, not-found or empty response is recorded as not
                                     // subscribed.
-                                    Globals.INSTANCE.SubMap[Conversions.ToInteger(sid)] = false;
+                                    Globals.INSTANCE.SubMap[id] = false;
                                 }
                             }
 
                             // Follow status is not cached, so it is requested for every id on
                             // every run.
-                            result = wc.DownloadString(Globals.ApiAddress + "/helix/users/follows?to_id=" + Conversions.ToString(userid) + "&from_id=" + sid);
+                            result = wc.DownloadString(Globals.ApiAddress + "/helix/users/follows?to_id=" + userid + "&from_id=" + id);
                             total += 1;
                             if (total > 750)
                             {
@@ -900,12 +890,10 @@ namespace SelloutBits
                             if (!string.IsNullOrWhiteSpace(result) && !result.Contains(@"error"": ""Not Found""") && !result.Contains(@"""data"":[]"))
                             {
                                 j = JObject.Parse(result);
+                                data = (JArray)j["data"];
+                                if (data.Count > 0)
                                 {
-                                    data = (JArray)j["data"];
-                                    if (data.Count > 0)
-                                    {
-                                        follows += 1;
-                                    }
+                                    follows += 1;
                                 }
                             }
 
@@ -925,11 +913,6 @@ namespace SelloutBits
                                 rows[10].Cells[2].Value = usersinchat == 0 ? "N/A" : Math.Round(follows / (double)usersinchat * 100d, 2) + "% of users in chat";
                             });
 
-                            sec += 1;
-                            if (sec >= 4)
-                            {
-                                sec = 0;
-                            }
                             IncrementPB(StatsPB);
 
                             // Stops gathering when the global instance is gone.
@@ -965,9 +948,9 @@ namespace SelloutBits
                 }
                 else
                 {
-                    // Columns are tab-separated (char 9) and rows are line-separated, so the copy
+                    // Columns are tab-separated and rows are line-separated, so the copy
                     // pastes as a table into spreadsheets.
-                    sb.Append(Convert.ToChar(9));
+                    sb.Append('\t');
                 }
                 sb.Append(column.HeaderText);
             }
@@ -984,7 +967,7 @@ namespace SelloutBits
                     }
                     else
                     {
-                        sb.Append(Convert.ToChar(9));
+                        sb.Append('\t');
                     }
                     sb.Append(cell.Value);
                 }
