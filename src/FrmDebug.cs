@@ -12,7 +12,7 @@ namespace SelloutBits
 
         private void FrmDebug_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Triggered by y-close, hide that; an exit or shutdown closes it
+            // Triggered by the window's close button: hide it; an exit or shutdown closes it
             if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;

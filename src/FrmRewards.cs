@@ -78,43 +78,43 @@ namespace SelloutBits
         /// exactly one control is wired at a time. The same pattern is used on the buttons and
         /// checkboxes below.
         /// </summary>
-        internal virtual ListBox RewardsLB { get { return _RewardsLB; } [MethodImpl(MethodImplOptions.Synchronized)] set { KeyEventHandler val = new KeyEventHandler(RewardsLB_KeyDown); ListBox rewardsLB = _RewardsLB; if (rewardsLB != null) { rewardsLB.KeyDown -= val; } _RewardsLB = value; rewardsLB = _RewardsLB; if (rewardsLB != null) { rewardsLB.KeyDown += val; } } }
+        internal virtual ListBox RewardsLB { get { return _RewardsLB; } [MethodImpl(MethodImplOptions.Synchronized)] set { KeyEventHandler val = new KeyEventHandler(RewardsLB_KeyDown); if (_RewardsLB != null) { _RewardsLB.KeyDown -= val; } _RewardsLB = value; if (_RewardsLB != null) { _RewardsLB.KeyDown += val; } } }
 
-        internal virtual Button TimeoutLevelDelBtn { get { return _TimeoutLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(TimeoutLevelDelBtn_Click); Button timeoutLevelDelBtn = _TimeoutLevelDelBtn; if (timeoutLevelDelBtn != null) { timeoutLevelDelBtn.Click -= val; } _TimeoutLevelDelBtn = value; timeoutLevelDelBtn = _TimeoutLevelDelBtn; if (timeoutLevelDelBtn != null) { timeoutLevelDelBtn.Click += val; } } }
+        internal virtual Button TimeoutLevelDelBtn { get { return _TimeoutLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(TimeoutLevelDelBtn_Click); if (_TimeoutLevelDelBtn != null) { _TimeoutLevelDelBtn.Click -= val; } _TimeoutLevelDelBtn = value; if (_TimeoutLevelDelBtn != null) { _TimeoutLevelDelBtn.Click += val; } } }
 
-        internal virtual Button TimeoutLevelAddBtn { get { return _TimeoutLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(TimeoutLevelAddBtn_Click); Button timeoutLevelAddBtn = _TimeoutLevelAddBtn; if (timeoutLevelAddBtn != null) { timeoutLevelAddBtn.Click -= val; } _TimeoutLevelAddBtn = value; timeoutLevelAddBtn = _TimeoutLevelAddBtn; if (timeoutLevelAddBtn != null) { timeoutLevelAddBtn.Click += val; } } }
+        internal virtual Button TimeoutLevelAddBtn { get { return _TimeoutLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(TimeoutLevelAddBtn_Click); if (_TimeoutLevelAddBtn != null) { _TimeoutLevelAddBtn.Click -= val; } _TimeoutLevelAddBtn = value; if (_TimeoutLevelAddBtn != null) { _TimeoutLevelAddBtn.Click += val; } } }
 
         internal virtual ListBox TimeoutLevelsLB { get { return _TimeoutLevelsLB; } [MethodImpl(MethodImplOptions.Synchronized)] set { _TimeoutLevelsLB = value; } }
 
-        internal virtual Button VIPLevelDelBtn { get { return _VIPLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(VIPLevelDelBtn_Click); Button vIPLevelDelBtn = _VIPLevelDelBtn; if (vIPLevelDelBtn != null) { vIPLevelDelBtn.Click -= val; } _VIPLevelDelBtn = value; vIPLevelDelBtn = _VIPLevelDelBtn; if (vIPLevelDelBtn != null) { vIPLevelDelBtn.Click += val; } } }
+        internal virtual Button VIPLevelDelBtn { get { return _VIPLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(VIPLevelDelBtn_Click); if (_VIPLevelDelBtn != null) { _VIPLevelDelBtn.Click -= val; } _VIPLevelDelBtn = value; if (_VIPLevelDelBtn != null) { _VIPLevelDelBtn.Click += val; } } }
 
-        internal virtual Button VIPLevelAddBtn { get { return _VIPLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(VIPLevelAddBtn_Click); Button vIPLevelAddBtn = _VIPLevelAddBtn; if (vIPLevelAddBtn != null) { vIPLevelAddBtn.Click -= val; } _VIPLevelAddBtn = value; vIPLevelAddBtn = _VIPLevelAddBtn; if (vIPLevelAddBtn != null) { vIPLevelAddBtn.Click += val; } } }
+        internal virtual Button VIPLevelAddBtn { get { return _VIPLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(VIPLevelAddBtn_Click); if (_VIPLevelAddBtn != null) { _VIPLevelAddBtn.Click -= val; } _VIPLevelAddBtn = value; if (_VIPLevelAddBtn != null) { _VIPLevelAddBtn.Click += val; } } }
 
         internal virtual ListBox VIPLevelsLB { get { return _VIPLevelsLB; } [MethodImpl(MethodImplOptions.Synchronized)] set { _VIPLevelsLB = value; } }
 
-        internal virtual CheckBox TimeoutEnabledCB { get { return _TimeoutEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(TimeoutEnabledCB_CheckedChanged); CheckBox timeoutEnabledCB = _TimeoutEnabledCB; if (timeoutEnabledCB != null) { timeoutEnabledCB.CheckedChanged -= val; } _TimeoutEnabledCB = value; timeoutEnabledCB = _TimeoutEnabledCB; if (timeoutEnabledCB != null) { timeoutEnabledCB.CheckedChanged += val; } } }
+        internal virtual CheckBox TimeoutEnabledCB { get { return _TimeoutEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(TimeoutEnabledCB_CheckedChanged); if (_TimeoutEnabledCB != null) { _TimeoutEnabledCB.CheckedChanged -= val; } _TimeoutEnabledCB = value; if (_TimeoutEnabledCB != null) { _TimeoutEnabledCB.CheckedChanged += val; } } }
 
-        internal virtual CheckBox VIPEnabledCB { get { return _VIPEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(VIPEnabledCB_CheckedChanged); CheckBox vIPEnabledCB = _VIPEnabledCB; if (vIPEnabledCB != null) { vIPEnabledCB.CheckedChanged -= val; } _VIPEnabledCB = value; vIPEnabledCB = _VIPEnabledCB; if (vIPEnabledCB != null) { vIPEnabledCB.CheckedChanged += val; } } }
+        internal virtual CheckBox VIPEnabledCB { get { return _VIPEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(VIPEnabledCB_CheckedChanged); if (_VIPEnabledCB != null) { _VIPEnabledCB.CheckedChanged -= val; } _VIPEnabledCB = value; if (_VIPEnabledCB != null) { _VIPEnabledCB.CheckedChanged += val; } } }
 
         internal virtual SplitContainer SplitContainer1 { get { return _SplitContainer1; } [MethodImpl(MethodImplOptions.Synchronized)] set { _SplitContainer1 = value; } }
 
         internal virtual GroupBox GroupBox5 { get { return _GroupBox5; } [MethodImpl(MethodImplOptions.Synchronized)] set { _GroupBox5 = value; } }
 
-        internal virtual CheckBox SubscriberOnlyEnabledCB { get { return _SubscriberOnlyEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(SubscriberOnlyEnabledCB_CheckedChanged); CheckBox subscriberOnlyEnabledCB = _SubscriberOnlyEnabledCB; if (subscriberOnlyEnabledCB != null) { subscriberOnlyEnabledCB.CheckedChanged -= val; } _SubscriberOnlyEnabledCB = value; subscriberOnlyEnabledCB = _SubscriberOnlyEnabledCB; if (subscriberOnlyEnabledCB != null) { subscriberOnlyEnabledCB.CheckedChanged += val; } } }
+        internal virtual CheckBox SubscriberOnlyEnabledCB { get { return _SubscriberOnlyEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(SubscriberOnlyEnabledCB_CheckedChanged); if (_SubscriberOnlyEnabledCB != null) { _SubscriberOnlyEnabledCB.CheckedChanged -= val; } _SubscriberOnlyEnabledCB = value; if (_SubscriberOnlyEnabledCB != null) { _SubscriberOnlyEnabledCB.CheckedChanged += val; } } }
 
-        internal virtual Button SubscriberOnlyLevelDelBtn { get { return _SubscriberOnlyLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(SubscriberOnlyLevelDelBtn_Click); Button subscriberOnlyLevelDelBtn = _SubscriberOnlyLevelDelBtn; if (subscriberOnlyLevelDelBtn != null) { subscriberOnlyLevelDelBtn.Click -= val; } _SubscriberOnlyLevelDelBtn = value; subscriberOnlyLevelDelBtn = _SubscriberOnlyLevelDelBtn; if (subscriberOnlyLevelDelBtn != null) { subscriberOnlyLevelDelBtn.Click += val; } } }
+        internal virtual Button SubscriberOnlyLevelDelBtn { get { return _SubscriberOnlyLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(SubscriberOnlyLevelDelBtn_Click); if (_SubscriberOnlyLevelDelBtn != null) { _SubscriberOnlyLevelDelBtn.Click -= val; } _SubscriberOnlyLevelDelBtn = value; if (_SubscriberOnlyLevelDelBtn != null) { _SubscriberOnlyLevelDelBtn.Click += val; } } }
 
-        internal virtual Button SubscriberOnlyLevelAddBtn { get { return _SubscriberOnlyLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(SubscriberOnlyLevelAddBtn_Click); Button subscriberOnlyLevelAddBtn = _SubscriberOnlyLevelAddBtn; if (subscriberOnlyLevelAddBtn != null) { subscriberOnlyLevelAddBtn.Click -= val; } _SubscriberOnlyLevelAddBtn = value; subscriberOnlyLevelAddBtn = _SubscriberOnlyLevelAddBtn; if (subscriberOnlyLevelAddBtn != null) { subscriberOnlyLevelAddBtn.Click += val; } } }
+        internal virtual Button SubscriberOnlyLevelAddBtn { get { return _SubscriberOnlyLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(SubscriberOnlyLevelAddBtn_Click); if (_SubscriberOnlyLevelAddBtn != null) { _SubscriberOnlyLevelAddBtn.Click -= val; } _SubscriberOnlyLevelAddBtn = value; if (_SubscriberOnlyLevelAddBtn != null) { _SubscriberOnlyLevelAddBtn.Click += val; } } }
 
         internal virtual ListBox SubscriberOnlyLevelsLB { get { return _SubscriberOnlyLevelsLB; } [MethodImpl(MethodImplOptions.Synchronized)] set { _SubscriberOnlyLevelsLB = value; } }
 
         internal virtual GroupBox GroupBox4 { get { return _GroupBox4; } [MethodImpl(MethodImplOptions.Synchronized)] set { _GroupBox4 = value; } }
 
-        internal virtual CheckBox EmoteOnlyEnabledCB { get { return _EmoteOnlyEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(EmoteOnlyEnabledCB_CheckedChanged); CheckBox emoteOnlyEnabledCB = _EmoteOnlyEnabledCB; if (emoteOnlyEnabledCB != null) { emoteOnlyEnabledCB.CheckedChanged -= val; } _EmoteOnlyEnabledCB = value; emoteOnlyEnabledCB = _EmoteOnlyEnabledCB; if (emoteOnlyEnabledCB != null) { emoteOnlyEnabledCB.CheckedChanged += val; } } }
+        internal virtual CheckBox EmoteOnlyEnabledCB { get { return _EmoteOnlyEnabledCB; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(EmoteOnlyEnabledCB_CheckedChanged); if (_EmoteOnlyEnabledCB != null) { _EmoteOnlyEnabledCB.CheckedChanged -= val; } _EmoteOnlyEnabledCB = value; if (_EmoteOnlyEnabledCB != null) { _EmoteOnlyEnabledCB.CheckedChanged += val; } } }
 
-        internal virtual Button EmoteOnlyLevelDelBtn { get { return _EmoteOnlyLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(EmoteOnlyLevelDelBtn_Click); Button emoteOnlyLevelDelBtn = _EmoteOnlyLevelDelBtn; if (emoteOnlyLevelDelBtn != null) { emoteOnlyLevelDelBtn.Click -= val; } _EmoteOnlyLevelDelBtn = value; emoteOnlyLevelDelBtn = _EmoteOnlyLevelDelBtn; if (emoteOnlyLevelDelBtn != null) { emoteOnlyLevelDelBtn.Click += val; } } }
+        internal virtual Button EmoteOnlyLevelDelBtn { get { return _EmoteOnlyLevelDelBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(EmoteOnlyLevelDelBtn_Click); if (_EmoteOnlyLevelDelBtn != null) { _EmoteOnlyLevelDelBtn.Click -= val; } _EmoteOnlyLevelDelBtn = value; if (_EmoteOnlyLevelDelBtn != null) { _EmoteOnlyLevelDelBtn.Click += val; } } }
 
-        internal virtual Button EmoteOnlyLevelAddBtn { get { return _EmoteOnlyLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(EmoteOnlyLevelAddBtn_Click); Button emoteOnlyLevelAddBtn = _EmoteOnlyLevelAddBtn; if (emoteOnlyLevelAddBtn != null) { emoteOnlyLevelAddBtn.Click -= val; } _EmoteOnlyLevelAddBtn = value; emoteOnlyLevelAddBtn = _EmoteOnlyLevelAddBtn; if (emoteOnlyLevelAddBtn != null) { emoteOnlyLevelAddBtn.Click += val; } } }
+        internal virtual Button EmoteOnlyLevelAddBtn { get { return _EmoteOnlyLevelAddBtn; } [MethodImpl(MethodImplOptions.Synchronized)] set { EventHandler val = new EventHandler(EmoteOnlyLevelAddBtn_Click); if (_EmoteOnlyLevelAddBtn != null) { _EmoteOnlyLevelAddBtn.Click -= val; } _EmoteOnlyLevelAddBtn = value; if (_EmoteOnlyLevelAddBtn != null) { _EmoteOnlyLevelAddBtn.Click += val; } } }
 
         internal virtual ListBox EmoteOnlyLevelsLB { get { return _EmoteOnlyLevelsLB; } [MethodImpl(MethodImplOptions.Synchronized)] set { _EmoteOnlyLevelsLB = value; } }
 
@@ -687,7 +687,7 @@ namespace SelloutBits
                         // kind is refused with an error.
                         if (new[] { s.RewardTimeoutLevels, s.RewardVIPLevels, s.RewardEmoteOnlyLevels, s.RewardSubscriberOnlyLevels }.Any(x => x.ContainsKey(frm.Id)))
                         {
-                            System.Windows.Forms.MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else
                         {
@@ -716,7 +716,7 @@ namespace SelloutBits
                         // that an id belongs to only one kind.
                         if (new[] { s.RewardTimeoutLevels, s.RewardVIPLevels, s.RewardEmoteOnlyLevels, s.RewardSubscriberOnlyLevels }.Any(x => x.ContainsKey(frm.Id)))
                         {
-                            System.Windows.Forms.MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else
                         {
@@ -743,7 +743,7 @@ namespace SelloutBits
                         // that an id belongs to only one kind.
                         if (new[] { s.RewardTimeoutLevels, s.RewardVIPLevels, s.RewardEmoteOnlyLevels, s.RewardSubscriberOnlyLevels }.Any(x => x.ContainsKey(frm.Id)))
                         {
-                            System.Windows.Forms.MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else
                         {
@@ -771,7 +771,7 @@ namespace SelloutBits
                         // that an id belongs to only one kind.
                         if (new[] { s.RewardTimeoutLevels, s.RewardVIPLevels, s.RewardEmoteOnlyLevels, s.RewardSubscriberOnlyLevels }.Any(x => x.ContainsKey(frm.Id)))
                         {
-                            System.Windows.Forms.MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            MessageBox.Show("Could not add reward due to duplicate id.", "Error adding reward", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else
                         {
