@@ -870,26 +870,26 @@ namespace SelloutBits
                     settings.Location = Globals.INSTANCE.Location;
 
                 // remove duplicates and invalid settings
-                for (int index1 = settings.TimeoutLevels.Count - 1; index1 >= 0; index1 -= 1)
+                for (int i = settings.TimeoutLevels.Count - 1; i >= 0; i--)
                 {
                     // The levels are scanned from the end so RemoveAt never shifts an entry that
                     // is still to be visited. A level with zero Bits, MaxBits or Seconds is
                     // dropped. All three tests use the non-short-circuit operator, so each one is
                     // always evaluated.
-                    if (settings.TimeoutLevels[index1].Bits == 0 | settings.TimeoutLevels[index1].MaxBits == 0 | settings.TimeoutLevels[index1].Seconds == 0L)
+                    if (settings.TimeoutLevels[i].Bits == 0 | settings.TimeoutLevels[i].MaxBits == 0 | settings.TimeoutLevels[i].Seconds == 0L)
                     {
-                        settings.TimeoutLevels.RemoveAt(index1);
+                        settings.TimeoutLevels.RemoveAt(i);
                         continue;
                     }
                     // A level is removed if any other level has the same Bits. Because the outer
                     // scan starts from the end, the later copies go first, and only the earliest
                     // entry with a given Bits value stays. For example, Bits values 100, 500, 100
                     // leave 100 and 500, and the first 100 is the one kept.
-                    for (int index2 = settings.TimeoutLevels.Count - 1; index2 >= 0; index2 -= 1)
+                    for (int j = settings.TimeoutLevels.Count - 1; j >= 0; j--)
                     {
-                        if (index1 != index2 && settings.TimeoutLevels[index1].Bits == settings.TimeoutLevels[index2].Bits)
+                        if (i != j && settings.TimeoutLevels[i].Bits == settings.TimeoutLevels[j].Bits)
                         {
-                            settings.TimeoutLevels.RemoveAt(index1);
+                            settings.TimeoutLevels.RemoveAt(i);
                             // Once the current entry is gone, comparing it any further would read
                             // a shifted slot, so the inner scan stops here.
                             break;
@@ -899,18 +899,18 @@ namespace SelloutBits
 
                 // This is the same cleanup as for TimeoutLevels: zero fields are dropped and the
                 // earliest level for each Bits value is kept.
-                for (int index1 = settings.VIPLevels.Count - 1; index1 >= 0; index1 -= 1)
+                for (int i = settings.VIPLevels.Count - 1; i >= 0; i--)
                 {
-                    if (settings.VIPLevels[index1].Bits == 0 | settings.VIPLevels[index1].MaxBits == 0 | settings.VIPLevels[index1].Seconds == 0L)
+                    if (settings.VIPLevels[i].Bits == 0 | settings.VIPLevels[i].MaxBits == 0 | settings.VIPLevels[i].Seconds == 0L)
                     {
-                        settings.VIPLevels.RemoveAt(index1);
+                        settings.VIPLevels.RemoveAt(i);
                         continue;
                     }
-                    for (int index2 = settings.VIPLevels.Count - 1; index2 >= 0; index2 -= 1)
+                    for (int j = settings.VIPLevels.Count - 1; j >= 0; j--)
                     {
-                        if (index1 != index2 && settings.VIPLevels[index1].Bits == settings.VIPLevels[index2].Bits)
+                        if (i != j && settings.VIPLevels[i].Bits == settings.VIPLevels[j].Bits)
                         {
-                            settings.VIPLevels.RemoveAt(index1);
+                            settings.VIPLevels.RemoveAt(i);
                             break;
                         }
                     }
