@@ -1586,10 +1586,10 @@ namespace SelloutBits
                             wc.Headers["Authorization"] = "OAuth " + OAuthTxt.Text.Substring(6);
                             // The validate endpoint returns login, user_id and scopes for a live
                             // token. A missing field is reported as an invalid token.
-                            var O = JObject.Parse(wc.DownloadString(Globals.IdAddress + "/oauth2/validate"));
-                            if (O.ContainsKey("login") && O.ContainsKey("user_id") && O.ContainsKey("scopes"))
+                            var response = JObject.Parse(wc.DownloadString(Globals.IdAddress + "/oauth2/validate"));
+                            if (response.ContainsKey("login") && response.ContainsKey("user_id") && response.ContainsKey("scopes"))
                             {
-                                var scopes = (JArray)O["scopes"];
+                                var scopes = (JArray)response["scopes"];
                                 if (scopes.Count > 0)
                                 {
                                     var tokenScopes = scopes.Select(x => x.ToString()).ToList();
@@ -1598,15 +1598,15 @@ namespace SelloutBits
                                     if (Scopes.All(x => tokenScopes.Contains(x)))
                                     {
                                         _OAuth = OAuthTxt.Text.Substring(6);
-                                        _UserID = (int)O["user_id"];
-                                        _UserName = (string)O["login"];
+                                        _UserID = (int)response["user_id"];
+                                        _UserName = (string)response["login"];
                                         // debugging, USE MY CHANNEL NOT YOURS
                                         if (debugging)
                                         {
                                             _UserName = "melravik";
                                             wc.Headers["Authorization"] = "Bearer " + OAuthTxt.Text.Substring(6);
-                                            O = JObject.Parse(wc.DownloadString(Globals.ApiAddress + "/helix/users?login=" + HttpUtility.UrlEncode(UserName)));
-                                            var data = (JArray)O["data"];
+                                            response = JObject.Parse(wc.DownloadString(Globals.ApiAddress + "/helix/users?login=" + HttpUtility.UrlEncode(UserName)));
+                                            var data = (JArray)response["data"];
                                             _UserID = (int)data[0]["id"];
                                             wc.Headers["Authorization"] = "OAuth " + OAuthTxt.Text.Substring(6);
                                         }
